@@ -29,17 +29,14 @@ public class PlatformBaseScript : MonoBehaviour
     {
         _animator = GetComponentInChildren<Animator>();
         _collider = GetComponent<BoxCollider2D>();
-        if (_type == HideType.TimeHide)
+        if (_type == HideType.TimeHide || _type == HideType.CollisionHide)
         {
-            PlatformHide hide = new PlatformHide();
+            PlatformHide hide = _type == HideType.CollisionHide ? new PlatformCollisionHide() : new PlatformHide();
             // The argument order is show, blink, hide, so _preUnVisibleTime is the blink phase.
             hide.Construct(_visibleTime, _preUnVisibleTime, _unVisibleTime, _animator);
             // The collider must be set before OnStart, because OnShow enables it.
             hide.Collider = _collider;
             _hide = hide;
-        }
-        else if (_type == HideType.CollisionHide)
-        {
         }
         else if (_type == HideType.Jump)
         {

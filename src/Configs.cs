@@ -1,0 +1,21 @@
+/// <summary>
+/// Game-wide constants.
+/// </summary>
+public static class Configs
+{
+    public static readonly float TileWidth = 1f;
+    public static readonly float TileHeight = 1f;
+
+    public static readonly int DoubleJumpMaxLevel = 3;
+    public static readonly int HoldThrowMaxLevel = 3;
+    public static readonly int SpecialSkillMaxLevel = 5;
+
+    public static readonly string TextInspectDoubleCoinTitle = "Double Coins";
+    public static readonly string TextInspectDoubleCoinContent = "Doubles the coins you collect in every stage.";
+    public static readonly string TextInspectRemoveEnforceAdsTitle = "No Ads";
+    public static readonly string TextInspectRemoveEnforceAdsContent = "Removes the ads shown between stages.";
+    public static readonly string TextInspectRemoveAdsChestTitle = "Free Chests";
+    public static readonly string TextInspectRemoveAdsChestContent = "Opens chests without watching a video.";
+    public static readonly string TextInspectFreeCheckpointTitle = "Free Checkpoints";
+    public static readonly string TextInspectFreeCheckpointContent = "Continues from a checkpoint for free.";
+}

@@ -1,0 +1,14 @@
+public enum EventID
+{
+    EnemyDied,
+    ControlButtonPressed,
+    ControlButtonReleased,
+    PlayerLevelChanged,
+    CoinChanged,
+    GemChanged,
+    IAPInitialized,
+    IAPStart,
+    IAPFinish,
+    IAPPurchased,
+    IAPPurchaseFailed
+}

@@ -1,0 +1,37 @@
+/// <summary>
+/// The saved game. Every value lives in the cloud helper's store and reads its default until set.
+/// </summary>
+public static class GamePrefs
+{
+    private static readonly ICloudHelper Store = new DefaultCloudHelper();
+
+    public static int GroundAttackLevel { get { return Store.GetInt("GroundAttackLevel", 1); } set { Store.SetInt("GroundAttackLevel", value); } }
+
+    public static int AirAttackLevel { get { return Store.GetInt("AirAttackLevel", 0); } set { Store.SetInt("AirAttackLevel", value); } }
+
+    public static int DoubleJumpLevel { get { return Store.GetInt("DoubleJumpLevel", 0); } set { Store.SetInt("DoubleJumpLevel", value); } }
+
+    public static int HoldThrowLevel { get { return Store.GetInt("HoldThrowLevel", 0); } set { Store.SetInt("HoldThrowLevel", value); } }
+
+    public static int ShootingAttackLevel { get { return Store.GetInt("ShootingAttackLevel", 0); } set { Store.SetInt("ShootingAttackLevel", value); } }
+
+    public static int SpecialSkillLevel { get { return Store.GetInt("SpecialSkillLevel", 0); } set { Store.SetInt("SpecialSkillLevel", value); } }
+
+    public static bool DoubleCoin { get { return GetBool("DoubleCoin"); } set { SetBool("DoubleCoin", value); } }
+
+    public static bool NoEnforcedAds { get { return GetBool("NoEnforcedAds"); } set { SetBool("NoEnforcedAds", value); } }
+
+    public static bool NoVideoAdsChest { get { return GetBool("NoVideoAdsChest"); } set { SetBool("NoVideoAdsChest", value); } }
+
+    public static bool FreeContinue { get { return GetBool("FreeContinue"); } set { SetBool("FreeContinue", value); } }
+
+    private static bool GetBool(string key)
+    {
+        return Store.GetInt(key, 0) != 0;
+    }
+
+    private static void SetBool(string key, bool value)
+    {
+        Store.SetInt(key, value ? 1 : 0);
+    }
+}

@@ -1,0 +1,6 @@
+public enum HDirection
+{
+    Left,
+    Right,
+    None
+}

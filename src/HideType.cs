@@ -1,0 +1,6 @@
+public enum HideType
+{
+    TimeHide,
+    CollisionHide,
+    Jump
+}

@@ -1,0 +1,12 @@
+public enum SkillType
+{
+    None,
+    GroundAttack,
+    AirAttack,
+    DoubleJump,
+    HoldThrow,
+    Shooting,
+    SpecialSkill,
+    RunAttack,
+    HoldAction
+}

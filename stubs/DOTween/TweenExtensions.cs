@@ -1,0 +1,77 @@
+// Part of the small working replacement for DOTween: control calls, which do nothing on a null, killed or nested tween.
+namespace DG.Tweening
+{
+    public static class TweenExtensions
+    {
+        public static T Play<T>(this T t) where T : Tween
+        {
+            if (t != null && t.IsControllable)
+            {
+                t.DoPlay(null);
+            }
+            return t;
+        }
+
+        public static T Pause<T>(this T t) where T : Tween
+        {
+            if (t != null && t.IsControllable)
+            {
+                t.Playing = false;
+            }
+            return t;
+        }
+
+        public static void PlayForward(this Tween t)
+        {
+            if (t != null && t.IsControllable)
+            {
+                t.DoPlay(false);
+            }
+        }
+
+        public static void PlayBackwards(this Tween t)
+        {
+            if (t != null && t.IsControllable)
+            {
+                t.DoPlay(true);
+            }
+        }
+
+        public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1f)
+        {
+            if (t != null && t.IsControllable)
+            {
+                t.DoRestart(includeDelay, changeDelayTo);
+            }
+        }
+
+        // Does nothing on an endless tween, as DOTween.
+        public static void Complete(this Tween t)
+        {
+            if (t != null && t.IsControllable)
+            {
+                t.DoComplete();
+            }
+        }
+
+        public static void Kill(this Tween t, bool complete = false)
+        {
+            if (t == null || !t.IsControllable)
+            {
+                return;
+            }
+            if (complete)
+            {
+                t.DoComplete();
+            }
+            t.KillInternal(true);
+        }
+
+        public static bool IsActive(this Tween t) => t != null && t.Active;
+
+        public static bool IsPlaying(this Tween t) => t != null && t.Active && t.Playing;
+
+        public static float ElapsedPercentage(this Tween t, bool includeLoops = true) =>
+            t != null && t.Active ? t.Elapsed(includeLoops) : 0f;
+    }
+}

@@ -1,0 +1,93 @@
+// Part of the plain stand-in for the Unity engine.
+using System;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        private string _name = "";
+        internal bool _destroyed;
+
+        protected Object()
+        {
+            Engine.Register(this);
+        }
+
+        public string name
+        {
+            get => GetName();
+            set => SetName(value);
+        }
+
+        internal virtual string GetName() => _name;
+
+        internal virtual void SetName(string value)
+        {
+            _name = value;
+        }
+
+        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null);
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object =>
+            (T)Cloner.Clone(original, parent, false, null);
+
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
+            (T)Cloner.Clone(original, parent, worldPositionStays, null);
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            (T)Cloner.Clone(original, null, false, (position, rotation));
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
+            (T)Cloner.Clone(original, parent, false, (position, rotation));
+
+        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null);
+
+        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null);
+
+        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) =>
+            Cloner.Clone(original, parent, worldPositionStays, null);
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
+            Cloner.Clone(original, null, false, (position, rotation));
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) =>
+            Cloner.Clone(original, parent, false, (position, rotation));
+
+        public static void Destroy(Object obj) => Destroy(obj, 0f);
+
+        public static void Destroy(Object obj, float t)
+        {
+            if (obj != null)
+            {
+                Engine.QueueDestroy(obj, t);
+            }
+        }
+
+        public static T[] FindObjectsOfType<T>() =>
+            Engine.Components.ToArray().Where(c => c.gameObject.IsLive).OfType<T>().ToArray();
+
+        public static bool operator ==(Object a, Object b)
+        {
+            if (b is null)
+            {
+                return a is null || a._destroyed;
+            }
+            if (a is null)
+            {
+                return b._destroyed;
+            }
+            return ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b) => !(a == b);
+
+        public static implicit operator bool(Object exists) => exists != null;
+
+        public override bool Equals(object other) => other is null ? this == null : other is Object o && this == o;
+
+        public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
+
+        public override string ToString() => _destroyed ? "null" : name + " (" + GetType().FullName + ")";
+    }
+}

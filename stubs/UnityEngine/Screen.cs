@@ -1,0 +1,17 @@
+// Part of the plain stand-in for the Unity engine.
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1080;
+        public static int height { get; private set; } = 1920;
+
+        internal static void Set(int w, int h)
+        {
+            width = w;
+            height = h;
+        }
+
+        internal static void Reset() => Set(1080, 1920);
+    }
+}
