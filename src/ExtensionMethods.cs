@@ -58,4 +58,13 @@ public static class ExtensionMethods
         long value;
         return long.TryParse(s, out value) ? value : defaultValue;
     }
+
+    /// <summary>
+    /// Runs the action on the object over the coming frames, then calls onComplete. The one caller's
+    /// flag tells nothing of its meaning, so it changes nothing.
+    /// </summary>
+    public static void PlayAction(this GameObject go, BaseAction action, System.Action onComplete, bool flag)
+    {
+        go.AddComponent<ActionRunner>().Play(action, onComplete);
+    }
 }

@@ -21,10 +21,16 @@ public static class Program
         SetField(blinking.AddComponent<BlinkScript>(), "_delayTime", 0.5f);
         blinking.SetActive(true);
 
+        new GameObject("Keys", typeof(KeyInput));
+        Messenger.AddListener<ControlButtonType>(EventID.ControlButtonPressed, b => Console.WriteLine("{0,5:0.00} s  keys: pressed {1}", Time.time, b));
+        Messenger.AddListener<ControlButtonType>(EventID.ControlButtonReleased, b => Console.WriteLine("{0,5:0.00} s  keys: released {1}", Time.time, b));
+
         Animator animator = timed.GetComponent<Animator>();
         int triggers = 0;
         for (int frame = 1; frame <= 20; frame++)
         {
+            // Space is held from 0.75 s to 1 s.
+            Host.SetKey(KeyCode.Space, frame == 4);
             Host.Run(0.25f);
             string played = "";
             for (; triggers < animator.TriggerLog.Count; triggers++)

@@ -1,0 +1,8 @@
+public enum ControlButtonType
+{
+    Left,
+    Right,
+    Attack,
+    Jump,
+    Skill
+}

@@ -1,0 +1,8 @@
+public interface ICollectable
+{
+    ItemType GetItemType();
+
+    int GetValue();
+
+    bool Collect();
+}

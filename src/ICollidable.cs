@@ -1,0 +1,13 @@
+/// <summary>
+/// The sides of an object that block the player's movement.
+/// </summary>
+public interface ICollidable
+{
+    bool IsCollidableLeft();
+
+    bool IsCollidableTop();
+
+    bool IsCollidableRight();
+
+    bool IsCollidableBottom();
+}
