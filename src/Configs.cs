@@ -18,4 +18,6 @@ public static class Configs
     public static readonly string TextInspectRemoveAdsChestContent = "Opens chests without watching a video.";
     public static readonly string TextInspectFreeCheckpointTitle = "Free Checkpoints";
     public static readonly string TextInspectFreeCheckpointContent = "Continues from a checkpoint for free.";
+
+    public static readonly int CoinsPerGem = 10;
 }

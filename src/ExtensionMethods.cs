@@ -58,4 +58,51 @@ public static class ExtensionMethods
         long value;
         return long.TryParse(s, out value) ? value : defaultValue;
     }
+
+    public static void SafeInvoke(this Callback callback)
+    {
+        if (callback != null)
+        {
+            callback();
+        }
+    }
+
+    public static void SafeInvoke<T>(this Callback<T> callback, T arg)
+    {
+        if (callback != null)
+        {
+            callback(arg);
+        }
+    }
+
+    /// <summary>
+    /// Thousands separated, as 1,500.
+    /// </summary>
+    public static string ToPriceString(this int price)
+    {
+        return price.ToString("#,0", System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// Instantiates the prefab under parent, keeping the prefab's local position, rotation and scale.
+    /// </summary>
+    public static GameObject CreateLocal(this GameObject prefab, Transform parent)
+    {
+        return Object.Instantiate(prefab, parent, false);
+    }
+
+    public static GameObject Create(this GameObject prefab, Transform parent, bool worldPositionStays)
+    {
+        return Object.Instantiate(prefab, parent, worldPositionStays);
+    }
+
+    public static void SetScaleXY(this Transform t, float scale)
+    {
+        t.localScale = new Vector3(scale, scale, t.localScale.z);
+    }
+
+    public static void SetLocalPositionXY(this Transform t, float x, float y)
+    {
+        t.localPosition = new Vector3(x, y, t.localPosition.z);
+    }
 }

@@ -34,4 +34,12 @@ public static class GamePrefs
     {
         Store.SetInt(key, value ? 1 : 0);
     }
+
+    public static int Coin { get { return Store.GetInt("Coin", 0); } set { Store.SetInt("Coin", value); } }
+
+    public static int Gem { get { return Store.GetInt("Gem", 0); } set { Store.SetInt("Gem", value); } }
+
+    public static bool NewUnlockShop { get { return GetBool("NewUnlockShop"); } set { SetBool("NewUnlockShop", value); } }
+
+    public static bool NewUpgradeShop { get { return GetBool("NewUpgradeShop"); } set { SetBool("NewUpgradeShop", value); } }
 }

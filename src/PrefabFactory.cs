@@ -1,3 +1,40 @@
+using UnityEngine;
+
 public class PrefabFactory : SingletonScriptableObject<PrefabFactory>
 {
+    [SerializeField]
+    private GameObject _shopLoadingObj;
+
+    [SerializeField]
+    private GameObject _buyMissingCoinPopup;
+
+    [SerializeField]
+    private GameObject _shopCursorObj;
+
+    [SerializeField]
+    private GameObject _messagePopup;
+
+    [SerializeField]
+    private GameObject _buyCoinPopup;
+
+    [SerializeField]
+    private GameObject _buyGemPopup;
+
+    public GameObject ShopLoadingObj { get { return _shopLoadingObj; } }
+
+    public GameObject BuyMissingCoinPopup { get { return _buyMissingCoinPopup; } }
+
+    public GameObject ShopCursorObj { get { return _shopCursorObj; } }
+
+    public GameObject MessagePopup { get { return _messagePopup; } }
+
+    /// <summary>
+    /// The shop's coin packs, bought in the store.
+    /// </summary>
+    public GameObject BuyCoinPopup { get { return _buyCoinPopup; } }
+
+    /// <summary>
+    /// The shop's gem packs, bought in the store.
+    /// </summary>
+    public GameObject BuyGemPopup { get { return _buyGemPopup; } }
 }

@@ -27,10 +27,13 @@ public class ShopNotificationIcon : MonoBehaviour
 
     private void CheckNotificationIcon(int second)
     {
-        // The previous loop is completed before a new tween reads the current scale or position as
-        // its base.
+        // The previous loop is rewound and killed before a new tween reads the current scale or
+        // position as its base. Complete would leave an endless loop running.
         if (_tween != null)
-            _tween.Complete();
+        {
+            _tween.Restart();
+            _tween.Kill();
+        }
 
         if (GamePrefs.NewUnlockShop)
         {

@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// The game's money, its shop popups and its way into the store.
+/// </summary>
+public static class Manager
+{
+    public static void AddCoinDirect(int delta)
+    {
+        GamePrefs.Coin += delta;
+        Messenger.Broadcast(EventID.CoinChanged, GamePrefs.Coin);
+    }
+
+    public static void AddGemDirect(int delta)
+    {
+        GamePrefs.Gem += delta;
+        Messenger.Broadcast(EventID.GemChanged, GamePrefs.Gem);
+    }
+
+    public static string GetPriceString(string productId)
+    {
+        return IAPStore.GetPriceString(productId);
+    }
+
+    /// <summary>
+    /// The store answers later with IAPPurchased or IAPPurchaseFailed for the product, then IAPFinish.
+    /// </summary>
+    public static void BuyProduct(string productId)
+    {
+        IAPStore.BuyProduct(productId);
+    }
+
+    public static void ShowBuyCoinPopup(int needed)
+    {
+        PopupHelper.Open<PopupBehaviour>(SingletonScriptableObject<PrefabFactory>.Instance.BuyCoinPopup, GameManager.MainCanvas.transform);
+    }
+
+    public static void ShowBuyGemPopup(int needed)
+    {
+        PopupHelper.Open<PopupBehaviour>(SingletonScriptableObject<PrefabFactory>.Instance.BuyGemPopup, GameManager.MainCanvas.transform);
+    }
+
+    /// <summary>
+    /// Opens the store packs of the currency over the given popup.
+    /// </summary>
+    public static void ShowIAPPopup(Transform parentPopup, BuyType currency, Callback onClosed)
+    {
+        GameObject prefab = currency == BuyType.Gem ? SingletonScriptableObject<PrefabFactory>.Instance.BuyGemPopup : SingletonScriptableObject<PrefabFactory>.Instance.BuyCoinPopup;
+        PopupHelper.Open<PopupBehaviour>(prefab, parentPopup).OnClosed += onClosed;
+    }
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class SpriteFactory : SingletonScriptableObject<SpriteFactory>
+{
+    [SerializeField]
+    private Sprite _iconCoinPrice;
+
+    [SerializeField]
+    private Sprite _iconGem;
+
+    [SerializeField]
+    private Sprite _iconWatchAds;
+
+    [SerializeField]
+    private Sprite _iconNotification;
+
+    [SerializeField]
+    private Sprite _iconUpgradable;
+
+    public Sprite IconCoinPrice { get { return _iconCoinPrice; } }
+
+    public Sprite IconGem { get { return _iconGem; } }
+
+    public Sprite IconWatchAds { get { return _iconWatchAds; } }
+
+    public Sprite IconNotification { get { return _iconNotification; } }
+
+    public Sprite IconUpgradable { get { return _iconUpgradable; } }
+}
