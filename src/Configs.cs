@@ -18,4 +18,14 @@ public static class Configs
     public static readonly string TextInspectRemoveAdsChestContent = "Opens chests without watching a video.";
     public static readonly string TextInspectFreeCheckpointTitle = "Free Checkpoints";
     public static readonly string TextInspectFreeCheckpointContent = "Continues from a checkpoint for free.";
+
+    public static readonly int RunAttackMaxLevel = 3;
+
+    /// <summary>
+    /// The hits of the ground combo at a level: as many as the bullet table has for it.
+    /// </summary>
+    public static int GetGroundAttackMaxHit(int groundLevel)
+    {
+        return PlayerBulletConfig.Instance.GetGroundAttackData(groundLevel).Length;
+    }
 }

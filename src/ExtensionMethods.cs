@@ -58,4 +58,17 @@ public static class ExtensionMethods
         long value;
         return long.TryParse(s, out value) ? value : defaultValue;
     }
+
+    public static T Last<T>(this T[] array)
+    {
+        return array[array.Length - 1];
+    }
+
+    /// <summary>
+    /// The element at index, or the default when the array has none there.
+    /// </summary>
+    public static T Get<T>(this T[] array, int index)
+    {
+        return index >= 0 && index < array.Length ? array[index] : default;
+    }
 }

@@ -34,4 +34,12 @@ public static class GamePrefs
     {
         Store.SetInt(key, value ? 1 : 0);
     }
+
+    public static int PlayerLevel { get { return Store.GetInt("PlayerLevel", 1); } set { Store.SetInt("PlayerLevel", value); } }
+
+    public static int RunAttackLevel { get { return Store.GetInt("RunAttackLevel", 0); } set { Store.SetInt("RunAttackLevel", value); } }
+
+    public static int PlayerHatIndex { get { return Store.GetInt("PlayerHatIndex", 0); } set { Store.SetInt("PlayerHatIndex", value); } }
+
+    public static int PlayerShirtIndex { get { return Store.GetInt("PlayerShirtIndex", 0); } set { Store.SetInt("PlayerShirtIndex", value); } }
 }

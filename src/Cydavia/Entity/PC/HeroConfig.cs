@@ -33,5 +33,52 @@ namespace Cydavia.Entity.PC
 		public float AirAttackMinTime { get { return _airAttackMinTime; } }
 		public MoveData AirBackwardMove { get { return _airBackwardMove; } }
 		public float AirBackwardTime { get { return _airBackwardTime; } }
+
+		[Header("Stats")]
+		[SerializeField] private int _hp = 5;
+		[SerializeField] private int _mana = 5;
+		[SerializeField] private GunData _gunData = new GunData(20, true, new GunBullet(20, false));
+
+		[Header("Attacks")]
+		[SerializeField, Element("Hit")] private AudioClip[] _groundAttackSounds = new AudioClip[5];
+		[SerializeField, Element("Hit")] private AirAttackHit[] _airAttackHits = { new AirAttackHit(null, 30, 1, null), new AirAttackHit(null, 45, 3, null) };
+		[SerializeField] private GameObject _airAttackEffect;
+		[SerializeField] private GroundAttackData _doubleJumpAttackData = new GroundAttackData();
+		[SerializeField] private ThrowData _throwData = new ThrowData();
+		[SerializeField] private RunAttackData _runAttackData = new RunAttackData();
+		[SerializeField] private DefendData _defendData = new DefendData();
+		[SerializeField] private GameObject _skillAttackEffect;
+
+		public int Hp { get { return _hp; } }
+		public int Mana { get { return _mana; } }
+		public GunData GunData { get { return _gunData; } }
+		public AudioClip[] GroundAttackSounds { get { return _groundAttackSounds; } }
+		public AirAttackHit[] AirAttackHits { get { return _airAttackHits; } }
+		public GameObject AirAttackEffect { get { return _airAttackEffect; } }
+		public GroundAttackData DoubleJumpAttackData { get { return _doubleJumpAttackData; } }
+		public ThrowData ThrowData { get { return _throwData; } }
+		public RunAttackData RunAttackData { get { return _runAttackData; } }
+		public DefendData DefendData { get { return _defendData; } }
+		public GameObject SkillAttackEffect { get { return _skillAttackEffect; } }
+
+		/// <summary>
+		/// A hero's ground hits are fixed: each hit's data with the sound of the same number.
+		/// </summary>
+		public GroundAttackHit[] GroundAttackHits
+		{
+			get
+			{
+				var hits = new GroundAttackHit[_groundAttackDatas.Length];
+				for (int i = 0; i < hits.Length; i++)
+				{
+					var d = _groundAttackDatas[i];
+					hits[i] = new GroundAttackHit(d.BulletTime, d.ReadyTime, d.AttackTime, d.BulletPrefab, d.Damage, d.Force, d.AttackEffectPrefab, _groundAttackSounds[i]);
+				}
+				return hits;
+			}
+		}
+
+		public float[] GroundAttackReadyTimes { get { return System.Array.ConvertAll(_groundAttackDatas, d => d.ReadyTime); } }
+		public GameObject[] GroundAttackEffects { get { return System.Array.ConvertAll(_groundAttackDatas, d => d.AttackEffectPrefab); } }
 	}
 }

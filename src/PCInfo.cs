@@ -1,0 +1,33 @@
+/// <summary>
+/// The player character's stats now: the saved player level's base with the worn hat's and
+/// shirt's bonuses.
+/// </summary>
+public static class PCInfo
+{
+    public static int Damage => GetInfo(LevelData.Damage, costume => costume.Damage).FinalBonus;
+
+    /// <summary>
+    /// Its base is the last ground hit's damage at the saved ground attack level.
+    /// </summary>
+    public static BonusInfo CriticalInfo
+    {
+        get
+        {
+            BulletData lastHit = PlayerBulletConfig.Instance.GetGroundAttackData(GamePrefs.GroundAttackLevel).Last();
+            return GetInfo(lastHit.GetDamage(LevelData.Damage), costume => costume.Critical);
+        }
+    }
+
+    public static BonusInfo ManaInfo => GetInfo(LevelData.Mana, costume => costume.Mana);
+
+    private static PlayerLevelData LevelData => PlayerLevelConfig.Instance.GetLevelData(GamePrefs.PlayerLevel);
+
+    private static BonusInfo GetInfo(int baseValue, System.Func<CostumeBonusData, BonusData> bonus)
+    {
+        ShopCostumeConfig costumes = ShopConfig.Instance.CostumeConfig;
+        var info = new BonusInfo(baseValue, 0, 0);
+        info.AddBonus(bonus(costumes.GetCombo(GamePrefs.PlayerHatIndex).HatBonusData));
+        info.AddBonus(bonus(costumes.GetCombo(GamePrefs.PlayerShirtIndex).ShirtBonusData));
+        return info;
+    }
+}
