@@ -42,4 +42,12 @@ public static class GamePrefs
     public static bool NewUnlockShop { get { return GetBool("NewUnlockShop"); } set { SetBool("NewUnlockShop", value); } }
 
     public static bool NewUpgradeShop { get { return GetBool("NewUpgradeShop"); } set { SetBool("NewUpgradeShop", value); } }
+
+    public static int PlayerLevel { get { return Store.GetInt("PlayerLevel", 1); } set { Store.SetInt("PlayerLevel", value); } }
+
+    public static int RunAttackLevel { get { return Store.GetInt("RunAttackLevel", 0); } set { Store.SetInt("RunAttackLevel", value); } }
+
+    public static int PlayerHatIndex { get { return Store.GetInt("PlayerHatIndex", 0); } set { Store.SetInt("PlayerHatIndex", value); } }
+
+    public static int PlayerShirtIndex { get { return Store.GetInt("PlayerShirtIndex", 0); } set { Store.SetInt("PlayerShirtIndex", value); } }
 }
