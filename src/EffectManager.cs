@@ -10,4 +10,17 @@ public static class EffectManager
         Vector3 center = platform.GetComponent<Collider2D>().bounds.center;
         ExtensionMethods.Create(SingletonScriptableObject<EffectFactory>.Instance.PlatformAppear, center);
     }
+
+    /// <summary>
+    /// Plays the effect at a world position; flip mirrors it to face left.
+    /// </summary>
+    public static GameObject PlayEffect(GameObject prefab, Vector3 position, bool flip)
+    {
+        GameObject effect = ExtensionMethods.Create(prefab, position);
+        if (flip)
+        {
+            effect.transform.SetScaleX(-effect.transform.localScale.x);
+        }
+        return effect;
+    }
 }

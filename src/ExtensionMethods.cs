@@ -1,3 +1,4 @@
+using System.Reflection;
 using DG.Tweening;
 using UnityEngine;
 
@@ -57,5 +58,98 @@ public static class ExtensionMethods
     {
         long value;
         return long.TryParse(s, out value) ? value : defaultValue;
+    }
+
+    /// <summary>
+    /// Instantiates the prefab under parent, keeping the prefab's local placement.
+    /// </summary>
+    public static GameObject Create(this GameObject prefab, Transform parent)
+    {
+        return Object.Instantiate(prefab, parent);
+    }
+
+    /// <summary>
+    /// Instantiates the prefab under parent at a world position.
+    /// </summary>
+    public static GameObject Create(this GameObject prefab, Transform parent, Vector3 position)
+    {
+        return Object.Instantiate(prefab, position, prefab.transform.rotation, parent);
+    }
+
+    public static void RemoveComponent<T>(this GameObject go) where T : Component
+    {
+        T component = go.GetComponent<T>();
+        if (component != null)
+        {
+            Object.Destroy(component);
+        }
+    }
+
+    /// <summary>
+    /// Gives go a copy of each script beside the spawner, with its serialized fields, so those
+    /// scripts outlive the marker.
+    /// </summary>
+    public static void AddSpawnerComponents(this GameObject go, ObstacleSpawner spawner)
+    {
+        foreach (MonoBehaviour source in spawner.GetComponents<MonoBehaviour>())
+        {
+            if (source == spawner)
+            {
+                continue;
+            }
+            Component copy = go.AddComponent(source.GetType());
+            for (System.Type type = source.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (field.IsPublic || field.IsDefined(typeof(SerializeField), false))
+                    {
+                        field.SetValue(copy, field.GetValue(source));
+                    }
+                }
+            }
+        }
+    }
+
+    public static void AddSortingOrder(this GameObject go, int delta)
+    {
+        foreach (Renderer renderer in go.GetComponentsInChildren<Renderer>(true))
+        {
+            renderer.sortingOrder += delta;
+        }
+    }
+
+    public static void SetColor(this GameObject go, Color color)
+    {
+        foreach (SpriteRenderer renderer in go.GetComponentsInChildren<SpriteRenderer>(true))
+        {
+            renderer.color = color;
+        }
+    }
+
+    /// <summary>
+    /// The local scale that makes the sprite cover width x height world units.
+    /// </summary>
+    public static Vector3 GetScale(this SpriteRenderer renderer, float width, float height)
+    {
+        Vector3 size = renderer.sprite.bounds.size;
+        return new Vector3(width / size.x, height / size.y, renderer.transform.localScale.z);
+    }
+
+    public static void SetStartColor(this ParticleSystem particle, Color color)
+    {
+        ParticleSystem.MainModule main = particle.main;
+        main.startColor = color;
+    }
+
+    /// <summary>
+    /// Calls action on each T in the object and below it, inactive ones included.
+    /// </summary>
+    public static void TraverseComponentsInChildren<T>(this Transform t, System.Action<T> action) where T : Component
+    {
+        foreach (T component in t.GetComponentsInChildren<T>(true))
+        {
+            action(component);
+        }
     }
 }

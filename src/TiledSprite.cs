@@ -15,13 +15,14 @@ public class TiledSprite : MonoBehaviour
     [SerializeField]
     private int _column = 1;
 
+    [SerializeField]
     private int _sortingOrder;
 
     private Color _color = Color.white;
 
     public Sprite Sprite { get { return _sprite; } set { _sprite = value; Layout(); } }
 
-    public int SortingOrder { set { _sortingOrder = value; Layout(); } }
+    public int SortingOrder { get { return _sortingOrder; } set { _sortingOrder = value; Layout(); } }
 
     public Color Color { set { _color = value; Layout(); } }
 
@@ -47,7 +48,7 @@ public class TiledSprite : MonoBehaviour
             for (int column = 0; column < _column; column++)
             {
                 SpriteRenderer tile = GetTile(index++);
-                tile.transform.localPosition = new Vector3((column + 0.5f) * Configs.TileWidth, -(row + 0.5f) * Configs.TileHeight, 0);
+                tile.transform.localPosition = GetTilePosition(row, column);
                 tile.sprite = GetTileSprite(row, column);
                 tile.sortingOrder = _sortingOrder;
                 tile.color = _color;
@@ -70,5 +71,10 @@ public class TiledSprite : MonoBehaviour
         SpriteRenderer tile = new GameObject("Tile").AddComponent<SpriteRenderer>();
         tile.transform.SetParent(transform, false);
         return tile;
+    }
+
+    protected virtual Vector3 GetTilePosition(int row, int column)
+    {
+        return new Vector3((column + 0.5f) * Configs.TileWidth, -(row + 0.5f) * Configs.TileHeight, 0);
     }
 }
