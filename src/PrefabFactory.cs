@@ -37,4 +37,18 @@ public class PrefabFactory : SingletonScriptableObject<PrefabFactory>
     /// The shop's gem packs, bought in the store.
     /// </summary>
     public GameObject BuyGemPopup { get { return _buyGemPopup; } }
+
+    [SerializeField]
+    private GameObject _obstacle;
+
+    // One visual prefab per ObstacleType, in the enum's order.
+    [SerializeField]
+    private GameObject[] _obstacles = new GameObject[0];
+
+    public GameObject Obstacle { get { return _obstacle; } }
+
+    public GameObject GetObstacle(ObstacleType type)
+    {
+        return _obstacles[(int)type];
+    }
 }
