@@ -18,4 +18,9 @@ public static class Configs
     public static readonly string TextInspectRemoveAdsChestContent = "Opens chests without watching a video.";
     public static readonly string TextInspectFreeCheckpointTitle = "Free Checkpoints";
     public static readonly string TextInspectFreeCheckpointContent = "Continues from a checkpoint for free.";
+
+    /// <summary>
+    /// Bosses take this share of the damage of the player's gun.
+    /// </summary>
+    public static readonly float BossGunDamageTake = 0.5f;
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 
@@ -57,5 +58,58 @@ public static class ExtensionMethods
     {
         long value;
         return long.TryParse(s, out value) ? value : defaultValue;
+    }
+
+    /// <summary>
+    /// Moves the transform up (down when dy is negative) in world space.
+    /// </summary>
+    public static void TranslateY(this Transform t, float dy)
+    {
+        t.position += new Vector3(0f, dy, 0f);
+    }
+
+    public static void SetLocalPositionY(this Transform t, float y)
+    {
+        Vector3 position = t.localPosition;
+        position.y = y;
+        t.localPosition = position;
+    }
+
+    /// <summary>
+    /// Mirrors the transform, with its children, through the sign of its x scale.
+    /// </summary>
+    public static void SetFlipX(this Transform t, bool flip)
+    {
+        float x = Mathf.Abs(t.localScale.x);
+        t.SetScaleX(flip ? -x : x);
+    }
+
+    public static bool IsPlatform(this Collider2D col)
+    {
+        return col.CompareTag("Platform");
+    }
+
+    /// <summary>
+    /// Shuffles in place (Fisher-Yates).
+    /// </summary>
+    public static void Shuffle<T>(this IList<T> list)
+    {
+        for (int i = list.Count - 1; i > 0; i--)
+        {
+            int j = Random.Range(0, i + 1);
+            T tmp = list[i];
+            list[i] = list[j];
+            list[j] = tmp;
+        }
+    }
+
+    public static int Sign(this HDirection direction)
+    {
+        return direction == HDirection.Left ? -1 : direction == HDirection.Right ? 1 : 0;
+    }
+
+    public static HDirection Reverse(this HDirection direction)
+    {
+        return direction == HDirection.Left ? HDirection.Right : direction == HDirection.Right ? HDirection.Left : HDirection.None;
     }
 }

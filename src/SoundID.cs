@@ -3,5 +3,6 @@
 /// </summary>
 public enum SoundID
 {
-    None
+    None,
+    StoneHit
 }

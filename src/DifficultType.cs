@@ -1,0 +1,5 @@
+public enum DifficultType
+{
+    Normal,
+    Hard
+}

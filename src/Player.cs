@@ -1,0 +1,7 @@
+public class Player : Entity
+{
+    private void Awake()
+    {
+        MainGame.MainPlayer = this;
+    }
+}
