@@ -30,4 +30,9 @@ public static class Configs
     {
         return PlayerBulletConfig.Instance.GetGroundAttackData(groundLevel).Length;
     }
+
+    /// <summary>
+    /// Bosses take this share of the damage of the player's gun.
+    /// </summary>
+    public static readonly float BossGunDamageTake = 0.5f;
 }

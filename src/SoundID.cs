@@ -4,5 +4,6 @@
 public enum SoundID
 {
     None,
-    WaterSplash
+    WaterSplash,
+    StoneHit
 }
