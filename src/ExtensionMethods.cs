@@ -275,4 +275,9 @@ public static class ExtensionMethods
     {
         return direction == HDirection.Left ? HDirection.Right : direction == HDirection.Right ? HDirection.Left : HDirection.None;
     }
+
+    public static bool IsHero(this PlayerType type)
+    {
+        return type != PlayerType.Alex;
+    }
 }

@@ -50,4 +50,6 @@ public static class GamePrefs
     public static int PlayerHatIndex { get { return Store.GetInt("PlayerHatIndex", 0); } set { Store.SetInt("PlayerHatIndex", value); } }
 
     public static int PlayerShirtIndex { get { return Store.GetInt("PlayerShirtIndex", 0); } set { Store.SetInt("PlayerShirtIndex", value); } }
+
+    public static PlayerType PlayerType { get { return (PlayerType)Store.GetInt("PlayerType", 0); } set { Store.SetInt("PlayerType", (int)value); } }
 }

@@ -62,4 +62,15 @@ public class PrefabFactory : SingletonScriptableObject<PrefabFactory>
     {
         return _enemies[(int)type];
     }
+
+    /// <summary>
+    /// One preview character for each PlayerType, in the enum's order.
+    /// </summary>
+    [SerializeField]
+    private GameObject[] _previewCharacters = new GameObject[3];
+
+    public GameObject PreviewCharacters(PlayerType type)
+    {
+        return _previewCharacters[(int)type];
+    }
 }

@@ -1,3 +1,4 @@
+using Cydavia.Entity.PC;
 using UnityEngine;
 
 /// <summary>
@@ -13,5 +14,16 @@ public class ShopCostumeConfig
     public CostumeCombo GetCombo(int comboID)
     {
         return _combos[comboID];
+    }
+
+    /// <summary>
+    /// One entry for each PlayerType, in the enum's order; none for Alex, who is no hero.
+    /// </summary>
+    [SerializeField]
+    private HeroConfig[] _heroConfigs = new HeroConfig[3];
+
+    public HeroConfig GetHeroConfig(PlayerType type)
+    {
+        return _heroConfigs[(int)type];
     }
 }

@@ -1,0 +1,6 @@
+public enum Booster
+{
+    Damage,
+    Mana,
+    Shield
+}

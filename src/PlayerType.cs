@@ -1,0 +1,6 @@
+public enum PlayerType
+{
+    Alex,
+    Dlex,
+    Clex
+}
