@@ -15,4 +15,16 @@ public class BonusData
     public int Bonus => _bonus;
 
     public float BonusPercent => _bonusPercent;
+
+    public BonusData()
+    {
+    }
+
+    public BonusData(int bonus, float bonusPercent)
+    {
+        _bonus = bonus;
+        _bonusPercent = bonusPercent;
+    }
+
+    public bool IsHaveBonus => _bonus != 0 || _bonusPercent != 0;
 }

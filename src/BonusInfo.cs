@@ -28,4 +28,9 @@ public class BonusInfo
     {
         return value + _bonus + (int)(value * _bonusPercent / 100);
     }
+
+    /// <summary>
+    /// What the bonuses add to the base.
+    /// </summary>
+    public int Delta => FinalBonus - Base;
 }

@@ -17,4 +17,12 @@ public class BoosterConfig : SingletonScriptableObject<BoosterConfig>
     /// The extra mana that a mana booster gives.
     /// </summary>
     public int ManaAmount { get { return _manaAmount; } }
+
+    [SerializeField]
+    private BonusData _damageCritical = new BonusData(0, 50);
+
+    /// <summary>
+    /// What a damage booster adds to the critical hit.
+    /// </summary>
+    public BonusData DamageCritical { get { return _damageCritical; } }
 }

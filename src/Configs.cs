@@ -35,4 +35,17 @@ public static class Configs
     /// Bosses take this share of the damage of the player's gun.
     /// </summary>
     public static readonly float BossGunDamageTake = 0.5f;
+
+    /// <summary>
+    /// The characters of the shop's carousel, one for each PlayerType.
+    /// </summary>
+    public static readonly int NumCharacter = 3;
+
+    public static readonly string TextBoosterDamageInspectorFormat = "Critical hits deal {0} more damage in the next stage.";
+    public static readonly string TextBoosterManaInspectorFormat = "Start the next stage with {0} more mana.";
+    public static readonly string TextBoosterShieldInspectorFormat = "A shield takes {0} hits for you in the next stage.";
+    public static readonly string TextGemPackInspectorFormat = "{0} gems.";
+    public static readonly string TextCoinPackInspectorFormat = "{0} coins.";
+    public static readonly string TextStarPackInspectorSingular = "A star toward your next level.";
+    public static readonly string TextStarPackInspectorPluralFormat = "{0} stars toward your next level.";
 }

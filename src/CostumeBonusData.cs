@@ -20,4 +20,19 @@ public class CostumeBonusData
     public BonusData Critical => _critical;
 
     public BonusData Mana => _mana;
+
+    [SerializeField]
+    private BonusData _hp = new BonusData();
+
+    [SerializeField]
+    private BonusData _gunDamage = new BonusData();
+
+    [SerializeField]
+    private BonusData _ammo = new BonusData();
+
+    public BonusData HP => _hp;
+
+    public BonusData GunDamage => _gunDamage;
+
+    public BonusData Ammo => _ammo;
 }

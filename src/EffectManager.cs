@@ -23,4 +23,12 @@ public static class EffectManager
         }
         return effect;
     }
+
+    /// <summary>
+    /// Lets the sprites under obj show only inside the sprite mask of the panel that holds them.
+    /// </summary>
+    public static void ProsessMaskEffectSpriteRenderer(GameObject obj)
+    {
+        obj.transform.TraverseComponentsInChildren<SpriteRenderer>(renderer => renderer.maskInteraction = SpriteMaskInteraction.VisibleInsideMask);
+    }
 }

@@ -280,4 +280,20 @@ public static class ExtensionMethods
     {
         return type != PlayerType.Alex;
     }
+
+    public static void DestroyChildren(this Transform t)
+    {
+        foreach (Transform child in t)
+        {
+            Object.Destroy(child.gameObject);
+        }
+    }
+
+    public static void SetActiveChildren(this Transform t, bool active)
+    {
+        foreach (Transform child in t)
+        {
+            child.gameObject.SetActive(active);
+        }
+    }
 }

@@ -52,4 +52,11 @@ public static class GamePrefs
     public static int PlayerShirtIndex { get { return Store.GetInt("PlayerShirtIndex", 0); } set { Store.SetInt("PlayerShirtIndex", value); } }
 
     public static PlayerType PlayerType { get { return (PlayerType)Store.GetInt("PlayerType", 0); } set { Store.SetInt("PlayerType", (int)value); } }
+
+    /// <summary>
+    /// Alex is the player's own from the start; the heroes are bought.
+    /// </summary>
+    public static bool IsPurchased(this PlayerType type) { return type == PlayerType.Alex || GetBool("Purchased" + type); }
+
+    public static void SetPurchased(this PlayerType type, bool value) { SetBool("Purchased" + type, value); }
 }

@@ -73,4 +73,38 @@ public class PrefabFactory : SingletonScriptableObject<PrefabFactory>
     {
         return _previewCharacters[(int)type];
     }
+
+    [SerializeField]
+    private GameObject _shopInGameSoldOut;
+
+    [SerializeField]
+    private GameObject _shopActionButton;
+
+    [SerializeField]
+    private GameObject _shopBuyButton;
+
+    [SerializeField]
+    private GameObject _shopInspectorStats;
+
+    [SerializeField]
+    private GameObject _shopLevelKnob;
+
+    /// <summary>
+    /// A label in place of a price, with its text in a child.
+    /// </summary>
+    public GameObject ShopInGameSoldOut { get { return _shopInGameSoldOut; } }
+
+    /// <summary>
+    /// A button with its text in a child.
+    /// </summary>
+    public GameObject ShopActionButton { get { return _shopActionButton; } }
+
+    public GameObject ShopBuyButton { get { return _shopBuyButton; } }
+
+    public GameObject ShopInspectorStats { get { return _shopInspectorStats; } }
+
+    /// <summary>
+    /// One dot of a skill's level bar, an Image.
+    /// </summary>
+    public GameObject ShopLevelKnob { get { return _shopLevelKnob; } }
 }

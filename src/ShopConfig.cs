@@ -6,4 +6,9 @@ public class ShopConfig : SingletonScriptableObject<ShopConfig>
     private ShopCostumeConfig _costumeConfig = new ShopCostumeConfig();
 
     public ShopCostumeConfig CostumeConfig => _costumeConfig;
+
+    [SerializeField]
+    private ShopSkillConfig _skillConfig = new ShopSkillConfig();
+
+    public ShopSkillConfig SkillConfig => _skillConfig;
 }

@@ -26,4 +26,15 @@ public class ShopCostumeConfig
     {
         return _heroConfigs[(int)type];
     }
+
+    /// <summary>
+    /// One price for each PlayerType, in the enum's order; Alex's is never asked, as he is owned.
+    /// </summary>
+    [SerializeField]
+    private BuyData[] _characterBuyDatas = { new BuyData(BuyType.Free, 0), new BuyData(BuyType.Gem, 300), new BuyData(BuyType.Gem, 500) };
+
+    public BuyData GetCharacterBuyData(PlayerType type)
+    {
+        return _characterBuyDatas[(int)type];
+    }
 }

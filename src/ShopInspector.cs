@@ -355,6 +355,7 @@ public class ShopInspector : MonoBehaviour {
     } else {
       content = string.Format(Configs.TextStarPackInspectorPluralFormat, starPack.Value);
     }
+    _txtMiscContent.text = content;
     TooltipPanel.ShowTooltip(starPack.Name, content, target, null);
   }
   #endregion

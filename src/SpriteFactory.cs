@@ -26,4 +26,25 @@ public class SpriteFactory : SingletonScriptableObject<SpriteFactory>
     public Sprite IconNotification { get { return _iconNotification; } }
 
     public Sprite IconUpgradable { get { return _iconUpgradable; } }
+
+    [SerializeField]
+    private Sprite _levelKnobFull;
+
+    [SerializeField]
+    private Sprite _levelKnobNew;
+
+    [SerializeField]
+    private Sprite _levelKnobEmpty;
+
+    /// <summary>
+    /// A level bought.
+    /// </summary>
+    public Sprite LevelKnobFull { get { return _levelKnobFull; } }
+
+    /// <summary>
+    /// The level that buying would add.
+    /// </summary>
+    public Sprite LevelKnobNew { get { return _levelKnobNew; } }
+
+    public Sprite LevelKnobEmpty { get { return _levelKnobEmpty; } }
 }

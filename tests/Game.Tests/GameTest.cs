@@ -57,4 +57,17 @@ public abstract class GameTest
         }
         throw new System.ArgumentException(field);
     }
+
+    /// <summary>
+    /// A prefab with the given scripts: an asset, outside the scene.
+    /// </summary>
+    protected static GameObject Prefab(string name, params System.Type[] components)
+    {
+        GameObject prefab = Host.CreatePrefab(name);
+        foreach (System.Type type in components)
+        {
+            prefab.AddComponent(type);
+        }
+        return prefab;
+    }
 }

@@ -43,16 +43,6 @@ public class ShopBuyTests : GameTest
         GameManager.MainCanvas = new GameObject("Canvas", typeof(Canvas)).GetComponent<Canvas>();
     }
 
-    private static GameObject Prefab(string name, params System.Type[] components)
-    {
-        GameObject prefab = Host.CreatePrefab(name);
-        foreach (System.Type type in components)
-        {
-            prefab.AddComponent(type);
-        }
-        return prefab;
-    }
-
     private static ShopBuyButton BuyButton(GameObject parent)
     {
         GameObject go = Child(parent, "Buy", typeof(Button), typeof(ShopBuyButton));
