@@ -166,6 +166,11 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            // The scene is unloaded: its scripts get OnDisable and OnDestroy, as in Unity.
+            foreach (var root in All.OfType<GameObject>().Where(g => g.transform.parent == null && !g._asset).ToArray())
+            {
+                SendDestroy(root);
+            }
             foreach (var obj in All.ToArray())
             {
                 obj._destroyed = true;

@@ -14,8 +14,6 @@ public class ShopInspectorTests : GameTest
     // The shop screen as the engine loads it, with its prefabs. Player level 1: damage 20, critical 24.
     public ShopInspectorTests()
     {
-        // Host.Reset drops earlier tests' popups without OnDestroy.
-        typeof(PopupBehaviour).GetProperty("PopupCount").SetValue(null, 0);
         SpriteFactory sprites = ScriptableObject.CreateInstance<SpriteFactory>();
         foreach (string knob in new[] { "Full", "New", "Empty" })
         {
