@@ -35,4 +35,8 @@ public static class Configs
     /// Bosses take this share of the damage of the player's gun.
     /// </summary>
     public static readonly float BossGunDamageTake = 0.5f;
+
+    public static readonly string TextWarning = "Warning";
+    public static readonly string TextResetCheckpoint = "Start the stage over? Its checkpoint will be lost.";
+    public static readonly string TextOverwriteCheckpointDataFormat = "Your checkpoint is in stage {0}-{1}. Playing this stage will delete it.";
 }

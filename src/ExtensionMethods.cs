@@ -280,4 +280,39 @@ public static class ExtensionMethods
     {
         return type != PlayerType.Alex;
     }
+
+    public static void DestroyChildren(this Transform t)
+    {
+        foreach (Transform child in t)
+        {
+            Object.Destroy(child.gameObject);
+        }
+    }
+
+    public static void SetScaleXY(this Transform t, float x, float y)
+    {
+        t.localScale = new Vector3(x, y, t.localScale.z);
+    }
+
+    public static void SetLocalPositionX(this Transform t, float x)
+    {
+        Vector3 position = t.localPosition;
+        position.x = x;
+        t.localPosition = position;
+    }
+
+    public static void TranslateLocalX(this Transform t, float dx)
+    {
+        t.SetLocalPositionX(t.localPosition.x + dx);
+    }
+
+    public static void SetShow(this GameObject go, bool show = true)
+    {
+        go.SetActive(show);
+    }
+
+    public static void SetShow(this Component c, bool show = true)
+    {
+        c.gameObject.SetActive(show);
+    }
 }

@@ -52,4 +52,42 @@ public static class GamePrefs
     public static int PlayerShirtIndex { get { return Store.GetInt("PlayerShirtIndex", 0); } set { Store.SetInt("PlayerShirtIndex", value); } }
 
     public static PlayerType PlayerType { get { return (PlayerType)Store.GetInt("PlayerType", 0); } set { Store.SetInt("PlayerType", (int)value); } }
+
+    public static bool ManaUnlocked { get { return GetBool("ManaUnlocked"); } set { SetBool("ManaUnlocked", value); } }
+
+    /// <summary>
+    /// The stage last chosen to play, from zone 1 and stage 1.
+    /// </summary>
+    public static int CurrentZone { get { return Store.GetInt("CurrentZone", 1); } set { Store.SetInt("CurrentZone", value); } }
+
+    public static int CurrentStage { get { return Store.GetInt("CurrentStage", 1); } set { Store.SetInt("CurrentStage", value); } }
+
+    /// <summary>
+    /// The last unlocked stage; every stage before it is unlocked too.
+    /// </summary>
+    public static int UnlockedZone { get { return Store.GetInt("UnlockedZone", 1); } set { Store.SetInt("UnlockedZone", value); } }
+
+    public static int UnlockedStage { get { return Store.GetInt("UnlockedStage", 1); } set { Store.SetInt("UnlockedStage", value); } }
+
+    public static int GetStageStars(int zone, int stage)
+    {
+        return Store.GetInt(string.Format("StageStars{0}-{1}", zone, stage), 0);
+    }
+
+    public static void SetStageStars(int zone, int stage, int stars)
+    {
+        Store.SetInt(string.Format("StageStars{0}-{1}", zone, stage), stars);
+    }
+
+    /// <summary>
+    /// The saved checkpoint, as CheckpointData.Serialize writes it; empty when none was saved.
+    /// </summary>
+    public static string Checkpoint { get { return Store.GetString("Checkpoint", ""); } set { Store.SetString("Checkpoint", value); } }
+
+    /// <summary>
+    /// The index in MissionConfig of the mission being done, and how far it is.
+    /// </summary>
+    public static int MissionIndex { get { return Store.GetInt("MissionIndex", 0); } set { Store.SetInt("MissionIndex", value); } }
+
+    public static int MissionCount { get { return Store.GetInt("MissionCount", 0); } set { Store.SetInt("MissionCount", value); } }
 }

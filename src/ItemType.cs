@@ -1,5 +1,6 @@
 public enum ItemType
 {
     Coin,
-    Mana
+    Mana,
+    Gem
 }

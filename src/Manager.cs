@@ -48,4 +48,12 @@ public static class Manager
         GameObject prefab = currency == BuyType.Gem ? SingletonScriptableObject<PrefabFactory>.Instance.BuyGemPopup : SingletonScriptableObject<PrefabFactory>.Instance.BuyCoinPopup;
         PopupHelper.Open<PopupBehaviour>(prefab, parentPopup).OnClosed += onClosed;
     }
+
+    /// <summary>
+    /// A continue from a checkpoint, with the coins it cost (0 when paid with an ad).
+    /// </summary>
+    public static void LogEventBuyCheckpoint(int coin)
+    {
+        Analytics.LogEvent("buy_checkpoint", "coin", coin);
+    }
 }

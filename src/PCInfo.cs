@@ -30,4 +30,20 @@ public static class PCInfo
         info.AddBonus(bonus(costumes.GetCombo(GamePrefs.PlayerShirtIndex).ShirtBonusData));
         return info;
     }
+
+    public static int HP => LevelData.Hp;
+
+    public static int Mana => ManaInfo.FinalBonus;
+
+    /// <summary>
+    /// The gun's ammo at the saved shooting level; none before the gun is learnt.
+    /// </summary>
+    public static int Ammo
+    {
+        get
+        {
+            GunData gun = PlayerConfig.Instance.GetGunData(GamePrefs.ShootingAttackLevel);
+            return gun != null ? gun.Ammo : 0;
+        }
+    }
 }

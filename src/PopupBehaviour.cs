@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 
@@ -18,6 +19,7 @@ public class PopupBehaviour : MonoBehaviour
     protected virtual void Awake()
     {
         PopupCount++;
+        OpenPopups.Add(this);
         transform.SetScaleXY(HiddenScale);
         _transitionSequence = DOTween.Sequence()
             .Append(transform.DOScale(1, TransitionDuration).SetEase(Ease.OutBack))
@@ -47,5 +49,25 @@ public class PopupBehaviour : MonoBehaviour
     protected virtual void OnDestroy()
     {
         PopupCount--;
+        OpenPopups.Remove(this);
+    }
+
+    // In the order they opened: the last one is on top.
+    private static readonly List<PopupBehaviour> OpenPopups = new List<PopupBehaviour>();
+
+    /// <summary>
+    /// Called each frame on the top popup only, to answer its keys.
+    /// </summary>
+    public virtual void OnUpdateKey()
+    {
+    }
+
+    // LateUpdate, as the popups may have an Update of their own.
+    private void LateUpdate()
+    {
+        if (OpenPopups[OpenPopups.Count - 1] == this)
+        {
+            OnUpdateKey();
+        }
     }
 }

@@ -73,4 +73,27 @@ public class PrefabFactory : SingletonScriptableObject<PrefabFactory>
     {
         return _previewCharacters[(int)type];
     }
+
+    [SerializeField]
+    private GameObject _boosterButton;
+
+    [SerializeField]
+    private GameObject _stageMenu;
+
+    [SerializeField]
+    private GameObject _stageInfoItem;
+
+    [SerializeField]
+    private GameObject _confirmPopup;
+
+    public GameObject BoosterButton { get { return _boosterButton; } }
+
+    public GameObject StageMenu { get { return _stageMenu; } }
+
+    public GameObject StageInfoItem { get { return _stageInfoItem; } }
+
+    /// <summary>
+    /// A MessagePopup with a title, an icon and a No button beside its Ok.
+    /// </summary>
+    public GameObject ConfirmPopup { get { return _confirmPopup; } }
 }

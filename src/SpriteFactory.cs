@@ -26,4 +26,23 @@ public class SpriteFactory : SingletonScriptableObject<SpriteFactory>
     public Sprite IconNotification { get { return _iconNotification; } }
 
     public Sprite IconUpgradable { get { return _iconUpgradable; } }
+
+    [SerializeField]
+    private Sprite _deleteCheckpoint;
+
+    [SerializeField]
+    private Sprite _iconCoinStageMenu;
+
+    // One icon for each Booster, in the enum's order.
+    [SerializeField]
+    private Sprite[] _iconBoosters = new Sprite[3];
+
+    public Sprite DeleteCheckpoint { get { return _deleteCheckpoint; } }
+
+    public Sprite IconCoinStageMenu { get { return _iconCoinStageMenu; } }
+
+    public Sprite IconBooster(Booster type)
+    {
+        return _iconBoosters[(int)type];
+    }
 }

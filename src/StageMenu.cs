@@ -307,8 +307,8 @@ public class StageMenu : PopupBehaviour
 
         AdsManager.ShowRewardedVideo(() =>
         {
-            ContinueGame();
             _checkpointData.CheckpointAds = true;
+            ContinueGame();
             // An ad continue is logged as a zero-coin checkpoint purchase.
             Manager.LogEventBuyCheckpoint(0);
         }, true);
@@ -586,7 +586,7 @@ public class StageMenu : PopupBehaviour
 
             var infoAmmo = _checkpointData.GetAmmo(ammo);
             _ammoRoot.SetActive(infoAmmo > 0);
-            _ammoRoot.GetComponentInChildren<Text>().text = string.Format(AmmoStringFormat, infoAmmo);
+            _ammoRoot.GetComponentInChildren<Text>(true).text = string.Format(AmmoStringFormat, infoAmmo);
         }
         else
         {

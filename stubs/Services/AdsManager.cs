@@ -13,4 +13,10 @@ public static class AdsManager
     {
         onResult(VideoAdsResult.Rewarded);
     }
+
+    // Called only when the video was watched: here, at once.
+    public static void ShowRewardedVideo(Callback onRewarded, bool flag)
+    {
+        onRewarded();
+    }
 }
