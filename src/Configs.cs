@@ -48,4 +48,8 @@ public static class Configs
     public static readonly string TextCoinPackInspectorFormat = "{0} coins.";
     public static readonly string TextStarPackInspectorSingular = "A star toward your next level.";
     public static readonly string TextStarPackInspectorPluralFormat = "{0} stars toward your next level.";
+
+    public static readonly string TextWarning = "Warning";
+    public static readonly string TextResetCheckpoint = "Start the stage over? Its checkpoint will be lost.";
+    public static readonly string TextOverwriteCheckpointDataFormat = "Your checkpoint is in stage {0}-{1}. Playing this stage will delete it.";
 }

@@ -107,4 +107,27 @@ public class PrefabFactory : SingletonScriptableObject<PrefabFactory>
     /// One dot of a skill's level bar, an Image.
     /// </summary>
     public GameObject ShopLevelKnob { get { return _shopLevelKnob; } }
+
+    [SerializeField]
+    private GameObject _boosterButton;
+
+    [SerializeField]
+    private GameObject _stageMenu;
+
+    [SerializeField]
+    private GameObject _stageInfoItem;
+
+    [SerializeField]
+    private GameObject _confirmPopup;
+
+    public GameObject BoosterButton { get { return _boosterButton; } }
+
+    public GameObject StageMenu { get { return _stageMenu; } }
+
+    public GameObject StageInfoItem { get { return _stageInfoItem; } }
+
+    /// <summary>
+    /// A MessagePopup with a title, an icon and a No button beside its Ok.
+    /// </summary>
+    public GameObject ConfirmPopup { get { return _confirmPopup; } }
 }
