@@ -52,4 +52,14 @@ public static class Configs
     public static readonly string TextWarning = "Warning";
     public static readonly string TextResetCheckpoint = "Start the stage over? Its checkpoint will be lost.";
     public static readonly string TextOverwriteCheckpointDataFormat = "Your checkpoint is in stage {0}-{1}. Playing this stage will delete it.";
+
+    public static readonly string TextNewOfferComingSoon = "A new offer is coming soon!";
+
+    /// <summary>
+    /// Mana is of use once the special skill is learnt.
+    /// </summary>
+    public static bool IsSkillUnlockUse(int specialSkillLevel)
+    {
+        return specialSkillLevel > 0;
+    }
 }

@@ -15,4 +15,9 @@ public class CostumeCombo
     public CostumeBonusData HatBonusData => _hatBonusData;
 
     public CostumeBonusData ShirtBonusData => _shirtBonusData;
+
+    [SerializeField]
+    private Sprite _comboIcon;
+
+    public Sprite ComboIcon => _comboIcon;
 }

@@ -287,6 +287,9 @@ public static class ExtensionMethods
         {
             Object.Destroy(child.gameObject);
         }
+        // Destroy waits for the frame's end, and the callers refill t at once (ShopOfferButton
+        // counts its children), so t is emptied now.
+        t.DetachChildren();
     }
 
     public static void SetActiveChildren(this Transform t, bool active)
@@ -322,5 +325,19 @@ public static class ExtensionMethods
     public static void SetShow(this Component c, bool show = true)
     {
         c.gameObject.SetActive(show);
+    }
+
+    /// <summary>
+    /// A countdown as hours, minutes and seconds, e.g. 90061 s as "25:01:01".
+    /// </summary>
+    public static string ToShortTimeString(this float seconds)
+    {
+        System.TimeSpan time = System.TimeSpan.FromSeconds(seconds);
+        return string.Format("{0:00}:{1:00}:{2:00}", (int)time.TotalHours, time.Minutes, time.Seconds);
+    }
+
+    public static void SetUIWidth(this RectTransform t, float width)
+    {
+        t.sizeDelta = new Vector2(width, t.sizeDelta.y);
     }
 }

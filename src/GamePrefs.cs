@@ -97,4 +97,61 @@ public static class GamePrefs
     public static int MissionIndex { get { return Store.GetInt("MissionIndex", 0); } set { Store.SetInt("MissionIndex", value); } }
 
     public static int MissionCount { get { return Store.GetInt("MissionCount", 0); } set { Store.SetInt("MissionCount", value); } }
+
+    /// <summary>
+    /// When the timed offer's period began; none before the first offer.
+    /// </summary>
+    public static System.DateTime? OfferTime
+    {
+        get { return Store.HasKey("OfferTime") ? new System.DateTime(Store.GetLong("OfferTime", 0)) : (System.DateTime?)null; }
+        set { Store.SetLong("OfferTime", value.Value.Ticks); }
+    }
+
+    /// <summary>
+    /// Above 0 once this period's offer is bought.
+    /// </summary>
+    public static int OfferState { get { return Store.GetInt("OfferState", 0); } set { Store.SetInt("OfferState", value); } }
+
+    /// <summary>
+    /// The random offer combo in ShopMiscConfig.OfferCombos; negative while none is drawn.
+    /// </summary>
+    public static int OfferIndex { get { return Store.GetInt("OfferIndex", -1); } set { Store.SetInt("OfferIndex", value); } }
+
+    /// <summary>
+    /// The fixed offer combo in ShopMiscConfig.HardOfferCombos, shown before the random ones.
+    /// </summary>
+    public static int HardOfferIndex { get { return Store.GetInt("HardOfferIndex", 0); } set { Store.SetInt("HardOfferIndex", value); } }
+
+    public static void PurchaseHat(int index)
+    {
+        SetBool("Hat" + index, true);
+    }
+
+    public static void PurchaseShirt(int index)
+    {
+        SetBool("Shirt" + index, true);
+    }
+
+    /// <summary>
+    /// Both the hat and the shirt of the costume; the first costume is the player's from the start.
+    /// </summary>
+    public static bool IsComboOwned(int comboIndex)
+    {
+        return comboIndex == 0 || (GetBool("Hat" + comboIndex) && GetBool("Shirt" + comboIndex));
+    }
+
+    public static int GetBoosterCount(Booster type)
+    {
+        return Store.GetInt("Booster" + type, 0);
+    }
+
+    public static void SetBoosterCount(Booster type, int count)
+    {
+        Store.SetInt("Booster" + type, count);
+    }
+
+    /// <summary>
+    /// The stars gathered toward the next player level.
+    /// </summary>
+    public static int PlayerStar { get { return Store.GetInt("PlayerStar", 0); } set { Store.SetInt("PlayerStar", value); } }
 }

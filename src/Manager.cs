@@ -56,4 +56,36 @@ public static class Manager
     {
         Analytics.LogEvent("buy_checkpoint", "coin", coin);
     }
+
+    public static void LogEventBuyOffer(int offerIndex, bool success)
+    {
+        Analytics.LogEvent(success ? "buy_offer" : "buy_offer_failed", "index", offerIndex);
+    }
+
+    public static void LogEventBuyHardOffer(int hardIndex, bool success)
+    {
+        Analytics.LogEvent(success ? "buy_hard_offer" : "buy_hard_offer_failed", "index", hardIndex);
+    }
+
+    // The ...Pos forms are the grants of a shop item at worldPos; nothing on the screens counts
+    // the money or boosters for an effect to fly to, so they add at once.
+    public static void AddCoinPos(int amount, Vector3 worldPos)
+    {
+        AddCoinDirect(amount);
+    }
+
+    public static void AddGemPos(int amount, Vector3 worldPos)
+    {
+        AddGemDirect(amount);
+    }
+
+    public static void AddBoosterPos(int amount, Booster type, Vector3 worldPos)
+    {
+        AddBoosterDirect(amount, type);
+    }
+
+    public static void AddBoosterDirect(int amount, Booster type)
+    {
+        GamePrefs.SetBoosterCount(type, GamePrefs.GetBoosterCount(type) + amount);
+    }
 }

@@ -46,4 +46,26 @@ public static class PCInfo
             return gun != null ? gun.Ammo : 0;
         }
     }
+
+    public static int Level => GamePrefs.PlayerLevel;
+
+    public static bool IsMaxLevel => Level >= PlayerLevelConfig.Instance.MaxLevel;
+
+    /// <summary>
+    /// Every StarsPerLevel stars gathered make a level, up to the last one.
+    /// </summary>
+    public static void AddStar(int stars)
+    {
+        int level = Level;
+        GamePrefs.PlayerStar += stars;
+        while (!IsMaxLevel && GamePrefs.PlayerStar >= PlayerLevelConfig.Instance.StarsPerLevel)
+        {
+            GamePrefs.PlayerStar -= PlayerLevelConfig.Instance.StarsPerLevel;
+            GamePrefs.PlayerLevel++;
+        }
+        if (Level != level)
+        {
+            Messenger.Broadcast(EventID.PlayerLevelChanged, Level);
+        }
+    }
 }

@@ -28,4 +28,14 @@ public class PlayerLevelConfig : SingletonScriptableObject<PlayerLevelConfig>
     {
         return _effectConfigs[GetLevelData(level).EffectConfigIndex];
     }
+
+    [SerializeField]
+    private int _starsPerLevel = 5;
+
+    public int MaxLevel => _levels.Length;
+
+    /// <summary>
+    /// The stars that take the player from one level to the next.
+    /// </summary>
+    public int StarsPerLevel => _starsPerLevel;
 }

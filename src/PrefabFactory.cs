@@ -130,4 +130,40 @@ public class PrefabFactory : SingletonScriptableObject<PrefabFactory>
     /// A MessagePopup with a title, an icon and a No button beside its Ok.
     /// </summary>
     public GameObject ConfirmPopup { get { return _confirmPopup; } }
+
+    [SerializeField]
+    private GameObject _shopOfferNormal;
+
+    [SerializeField]
+    private GameObject _shopOfferCostume;
+
+    [SerializeField]
+    private GameObject _shopOfferBooster;
+
+    [SerializeField]
+    private GameObject _shopOfferZone;
+
+    [SerializeField]
+    private GameObject _uiNotificationText;
+
+    [SerializeField]
+    private GameObject _confirmPurchaseOfferPopup;
+
+    /// <summary>
+    /// An offer item: its icon on child 1 and its amount in a Text.
+    /// </summary>
+    public GameObject ShopOfferNormal { get { return _shopOfferNormal; } }
+
+    public GameObject ShopOfferCostume { get { return _shopOfferCostume; } }
+
+    /// <summary>
+    /// A ShopBoosterIcon.
+    /// </summary>
+    public GameObject ShopOfferBooster { get { return _shopOfferBooster; } }
+
+    public GameObject ShopOfferZone { get { return _shopOfferZone; } }
+
+    public GameObject UINotificationText { get { return _uiNotificationText; } }
+
+    public GameObject ConfirmPurchaseOfferPopup { get { return _confirmPurchaseOfferPopup; } }
 }

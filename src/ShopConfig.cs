@@ -11,4 +11,9 @@ public class ShopConfig : SingletonScriptableObject<ShopConfig>
     private ShopSkillConfig _skillConfig = new ShopSkillConfig();
 
     public ShopSkillConfig SkillConfig => _skillConfig;
+
+    [SerializeField]
+    private ShopMiscConfig _miscConfig = new ShopMiscConfig();
+
+    public ShopMiscConfig MiscConfig => _miscConfig;
 }

@@ -37,4 +37,6 @@ public class ShopCostumeConfig
     {
         return _characterBuyDatas[(int)type];
     }
+
+    public CostumeCombo[] Combos => _combos;
 }

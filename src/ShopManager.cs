@@ -44,4 +44,8 @@ public class ShopManager : SimpleSingleton<ShopManager>
         Misc,
         Character
     }
+
+    public static ShopCostume ShopCostume => SimpleSingleton<ShopCostume>.Instance;
+
+    public static ShopMisc ShopMisc => SimpleSingleton<ShopMisc>.Instance;
 }

@@ -56,6 +56,8 @@ public class ShopOfferButton : ShopBaseButton
     {
         // Without a saved OfferTime nothing has elapsed, so a full period remains.
         TimeSpan elapsedTime = GamePrefs.OfferTime.HasValue ? DateTime.Now.Subtract(GamePrefs.OfferTime.Value) : TimeSpan.Zero;
+        // That full period starts now.
+        GamePrefs.OfferTime = GamePrefs.OfferTime ?? DateTime.Now;
         _remainTime = TimeSpan.FromSeconds(_config.DailyRewardSec).Subtract(elapsedTime);
         // Rounded to whole seconds so the one-second ticks land on zero exactly. For example,
         // 86400 s minus 3600.4 s elapsed gives 82799.6, which is stored as 82800.

@@ -49,4 +49,16 @@ public static class StageDataManager
     {
         return GetStageData(zone, 1).IsUnlocked;
     }
+
+    /// <summary>
+    /// Unlocks every stage up to this one.
+    /// </summary>
+    public static void UnlockToStage(int zone, int stage)
+    {
+        if (!GetStageData(zone, stage).IsUnlocked)
+        {
+            GamePrefs.UnlockedZone = zone;
+            GamePrefs.UnlockedStage = stage;
+        }
+    }
 }

@@ -44,4 +44,38 @@ public class StageSelection : SimpleSingleton<StageSelection>
         GamePrefs.CurrentStage = stage;
         SceneManager.LoadScene(GameScene);
     }
+
+    /// <summary>
+    /// Called once, when the next level-up has been shown.
+    /// </summary>
+    public Callback OnCompleteLevelUp { get; set; }
+
+    protected override void Awake()
+    {
+        base.Awake();
+        Messenger.AddListener<int>(EventID.PlayerLevelChanged, OnPlayerLevelChanged);
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        Messenger.RemoveListener<int>(EventID.PlayerLevelChanged, OnPlayerLevelChanged);
+    }
+
+    private void OnPlayerLevelChanged(int level)
+    {
+        Callback onComplete = OnCompleteLevelUp;
+        OnCompleteLevelUp = null;
+        onComplete.SafeInvoke();
+    }
+
+    /// <summary>
+    /// Opens the zone's first stage and refreshes its button.
+    /// </summary>
+    public void UnlockZone(int zone, Callback onComplete)
+    {
+        StageDataManager.UnlockToStage(zone, 1);
+        _zoneButtons.ReInitStageButton(zone, 1);
+        onComplete.SafeInvoke();
+    }
 }

@@ -1,0 +1,7 @@
+/// <summary>
+/// A costume by its index in ShopCostumeConfig's combos; the first is the one the player starts in.
+/// </summary>
+public enum CostumeType
+{
+    Default
+}
