@@ -48,4 +48,12 @@ public static class Configs
     public static readonly string TextCoinPackInspectorFormat = "{0} coins.";
     public static readonly string TextStarPackInspectorSingular = "A star toward your next level.";
     public static readonly string TextStarPackInspectorPluralFormat = "{0} stars toward your next level.";
+
+    /// <summary>
+    /// The hits of the air combo at a level: as many as the bullet table has for it.
+    /// </summary>
+    public static int GetAirAttackMaxHit(int airLevel)
+    {
+        return PlayerBulletConfig.Instance.GetAirAttackData(airLevel).Length;
+    }
 }

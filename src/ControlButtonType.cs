@@ -4,5 +4,6 @@ public enum ControlButtonType
     Right,
     Attack,
     Jump,
-    Skill
+    Skill,
+    Shooting
 }

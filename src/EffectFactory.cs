@@ -16,4 +16,12 @@ public class EffectFactory : SingletonScriptableObject<EffectFactory>
     public GameObject WaterBubble { get { return _waterBubble; } }
 
     public GameObject WaterSplash { get { return _waterSplash; } }
+
+    [SerializeField]
+    private GameObject _landing;
+
+    /// <summary>
+    /// Dust where a jump lands; its own position is the offset from the feet.
+    /// </summary>
+    public GameObject Landing { get { return _landing; } }
 }

@@ -31,4 +31,12 @@ public static class EffectManager
     {
         obj.transform.TraverseComponentsInChildren<SpriteRenderer>(renderer => renderer.maskInteraction = SpriteMaskInteraction.VisibleInsideMask);
     }
+
+    /// <summary>
+    /// Lets the particles under obj show only inside the sprite mask of the panel that holds them.
+    /// </summary>
+    public static void ProsessMaskEffectParticleSystem(GameObject obj)
+    {
+        obj.transform.TraverseComponentsInChildren<ParticleSystemRenderer>(renderer => renderer.maskInteraction = SpriteMaskInteraction.VisibleInsideMask);
+    }
 }

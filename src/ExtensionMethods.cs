@@ -296,4 +296,56 @@ public static class ExtensionMethods
             child.gameObject.SetActive(active);
         }
     }
+
+    /// <summary>
+    /// Faces right as drawn, or left mirrored through the sign of the x scale.
+    /// </summary>
+    public static void SetDirection(this Transform t, HDirection direction)
+    {
+        t.SetFlipX(direction == HDirection.Left);
+    }
+
+    /// <summary>
+    /// Instantiates the prefab at a world position, with no parent, facing direction.
+    /// </summary>
+    public static GameObject Create(this GameObject prefab, Vector3 position, HDirection direction)
+    {
+        GameObject go = prefab.Create(position);
+        go.transform.SetDirection(direction);
+        return go;
+    }
+
+    /// <summary>
+    /// As Create, offset by the prefab's own position, which is mirrored when facing left.
+    /// </summary>
+    public static GameObject CreateWithLocal(this GameObject prefab, Vector3 position, HDirection direction)
+    {
+        Vector3 offset = prefab.transform.localPosition;
+        if (direction == HDirection.Left)
+        {
+            offset.x = -offset.x;
+        }
+        return prefab.Create(position + offset, direction);
+    }
+
+    /// <summary>
+    /// The descendant reached through the named children, one level a name.
+    /// </summary>
+    public static Transform GetChild(this Transform t, params string[] path)
+    {
+        foreach (string name in path)
+        {
+            Transform parent = t;
+            t = null;
+            foreach (Transform child in parent)
+            {
+                if (child.name == name)
+                {
+                    t = child;
+                    break;
+                }
+            }
+        }
+        return t;
+    }
 }

@@ -37,4 +37,12 @@ public class GunData
     public GunBullet NormalBullet => _normalBullet;
 
     public GunBullet SpecialBullet => _specialBullet;
+
+    [SerializeField]
+    private Sprite _skin;
+
+    /// <summary>
+    /// How the gun looks in the player's hand.
+    /// </summary>
+    public Sprite Skin => _skin;
 }

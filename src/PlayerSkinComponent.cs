@@ -26,4 +26,12 @@ public class PlayerSkinComponent : MonoBehaviour
     {
         _shirt.sprite = _shirtSkins[shirtIndex];
     }
+
+    [SerializeField]
+    private SpriteRenderer _gun;
+
+    public void ApplyGunSkin(GunData gun)
+    {
+        _gun.sprite = gun.Skin;
+    }
 }

@@ -107,4 +107,20 @@ public class PrefabFactory : SingletonScriptableObject<PrefabFactory>
     /// One dot of a skill's level bar, an Image.
     /// </summary>
     public GameObject ShopLevelKnob { get { return _shopLevelKnob; } }
+
+    [SerializeField]
+    private GameObject _previewButton;
+
+    [SerializeField]
+    private GameObject _previewLevelDot;
+
+    /// <summary>
+    /// A control button of the skill preview, a PreviewButton.
+    /// </summary>
+    public GameObject PreviewButton { get { return _previewButton; } }
+
+    /// <summary>
+    /// One dot of the skill preview's level row, an Image.
+    /// </summary>
+    public GameObject PreviewLevelDot { get { return _previewLevelDot; } }
 }

@@ -191,6 +191,8 @@ public class PreviewManager : MonoBehaviour
         go.GetComponent<UnityEngine.Rendering.SortingGroup>().sortingLayerName = "Character";
         go.GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder = 2;
 
+        if (_player.Transform != null)
+            Destroy(_player.GameObject);
         _player.Construct(go);
         _playerSkinCmp = go.GetComponent<PlayerSkinComponent>();
 

@@ -1,3 +1,4 @@
+using Cydavia.Entity.PC;
 using UnityEngine;
 
 public class ShopConfig : SingletonScriptableObject<ShopConfig>
@@ -11,4 +12,9 @@ public class ShopConfig : SingletonScriptableObject<ShopConfig>
     private ShopSkillConfig _skillConfig = new ShopSkillConfig();
 
     public ShopSkillConfig SkillConfig => _skillConfig;
+
+    public HeroConfig GetHeroConfig(PlayerType type)
+    {
+        return _costumeConfig.GetHeroConfig(type);
+    }
 }

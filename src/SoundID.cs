@@ -5,5 +5,14 @@ public enum SoundID
 {
     None,
     WaterSplash,
-    StoneHit
+    StoneHit,
+    PlayerJump,
+    PlayerLanding,
+    PlayerThrow,
+    // One a special skill level, in order, up to Configs.SpecialSkillMaxLevel.
+    AlexSkill01,
+    AlexSkill02,
+    AlexSkill03,
+    AlexSkill04,
+    AlexSkill05
 }

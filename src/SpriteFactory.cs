@@ -47,4 +47,13 @@ public class SpriteFactory : SingletonScriptableObject<SpriteFactory>
     public Sprite LevelKnobNew { get { return _levelKnobNew; } }
 
     public Sprite LevelKnobEmpty { get { return _levelKnobEmpty; } }
+
+    // One icon for each ControlButtonType, in the enum's order.
+    [SerializeField]
+    private Sprite[] _controlButtons = new Sprite[6];
+
+    public Sprite GetControlButton(ControlButtonType type)
+    {
+        return _controlButtons[(int)type];
+    }
 }

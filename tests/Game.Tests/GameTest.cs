@@ -70,4 +70,13 @@ public abstract class GameTest
         }
         return prefab;
     }
+
+    // A child that wakes with the scene, not before.
+    protected static GameObject Part(GameObject parent, string name, System.Type script)
+    {
+        GameObject go = Inactive(name, script);
+        go.transform.SetParent(parent.transform, false);
+        go.SetActive(true);
+        return go;
+    }
 }

@@ -81,15 +81,6 @@ public class ShopInspectorTests : GameTest
         Set(_tooltip, "_statsRoot", Child(tooltip, "Stats").transform);
     }
 
-    // A child that wakes with the scene, not before.
-    private static GameObject Part(GameObject parent, string name, System.Type script)
-    {
-        GameObject go = Inactive(name, script);
-        go.transform.SetParent(parent.transform, false);
-        go.SetActive(true);
-        return go;
-    }
-
     private static T Add<T>(GameObject parent, string name) where T : Component => Child(parent, name, typeof(T)).GetComponent<T>();
 
     private static object Range(float min, float max)
