@@ -62,4 +62,12 @@ public static class Configs
     {
         return specialSkillLevel > 0;
     }
+
+    /// <summary>
+    /// The hits of the air combo at a level: as many as the bullet table has for it.
+    /// </summary>
+    public static int GetAirAttackMaxHit(int airLevel)
+    {
+        return PlayerBulletConfig.Instance.GetAirAttackData(airLevel).Length;
+    }
 }

@@ -166,4 +166,20 @@ public class PrefabFactory : SingletonScriptableObject<PrefabFactory>
     public GameObject UINotificationText { get { return _uiNotificationText; } }
 
     public GameObject ConfirmPurchaseOfferPopup { get { return _confirmPurchaseOfferPopup; } }
+
+    [SerializeField]
+    private GameObject _previewButton;
+
+    [SerializeField]
+    private GameObject _previewLevelDot;
+
+    /// <summary>
+    /// A control button of the skill preview, a PreviewButton.
+    /// </summary>
+    public GameObject PreviewButton { get { return _previewButton; } }
+
+    /// <summary>
+    /// One dot of the skill preview's level row, an Image.
+    /// </summary>
+    public GameObject PreviewLevelDot { get { return _previewLevelDot; } }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Cydavia.Entity.PC;
 
 public class ShopConfig : SingletonScriptableObject<ShopConfig>
 {
@@ -16,4 +17,9 @@ public class ShopConfig : SingletonScriptableObject<ShopConfig>
     private ShopMiscConfig _miscConfig = new ShopMiscConfig();
 
     public ShopMiscConfig MiscConfig => _miscConfig;
+
+    public HeroConfig GetHeroConfig(PlayerType type)
+    {
+        return _costumeConfig.GetHeroConfig(type);
+    }
 }

@@ -186,4 +186,13 @@ public class SpriteFactory : SingletonScriptableObject<SpriteFactory>
     {
         return _offerHeroes[(int)type];
     }
+
+    // One icon for each ControlButtonType, in the enum's order.
+    [SerializeField]
+    private Sprite[] _controlButtons = new Sprite[6];
+
+    public Sprite GetControlButton(ControlButtonType type)
+    {
+        return _controlButtons[(int)type];
+    }
 }
