@@ -8,7 +8,7 @@ public static class EffectManager
     public static void PlayAppearEffect(Platform platform)
     {
         Vector3 center = platform.GetComponent<Collider2D>().bounds.center;
-        ExtensionMethods.Create(SingletonScriptableObject<EffectFactory>.Instance.PlatformAppear, center);
+        PlayEffect(SingletonScriptableObject<EffectFactory>.Instance.PlatformAppear, center, false);
     }
 
     /// <summary>
@@ -16,12 +16,7 @@ public static class EffectManager
     /// </summary>
     public static GameObject PlayEffect(GameObject prefab, Vector3 position, bool flip)
     {
-        GameObject effect = ExtensionMethods.Create(prefab, position);
-        if (flip)
-        {
-            effect.transform.SetScaleX(-effect.transform.localScale.x);
-        }
-        return effect;
+        return prefab.Create(position, flip ? HDirection.Left : HDirection.Right);
     }
 
     /// <summary>

@@ -130,12 +130,9 @@ public static class ExtensionMethods
         return index >= 0 && index < array.Length ? array[index] : default;
     }
 
-    /// <summary>
-    /// Instantiates the prefab under parent, keeping the prefab's local placement.
-    /// </summary>
     public static GameObject Create(this GameObject prefab, Transform parent)
     {
-        return Object.Instantiate(prefab, parent);
+        return prefab.CreateLocal(parent);
     }
 
     /// <summary>
