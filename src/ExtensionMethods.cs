@@ -46,10 +46,8 @@ public static class ExtensionMethods
 
     public static void SafeKill(this Tween tween)
     {
-        if (tween != null)
-        {
-            tween.Kill();
-        }
+        // Kill itself does nothing on a null or killed tween.
+        tween.Kill();
     }
 
     /// <summary>
@@ -109,7 +107,7 @@ public static class ExtensionMethods
 
     public static void SetScaleXY(this Transform t, float scale)
     {
-        t.localScale = new Vector3(scale, scale, t.localScale.z);
+        t.SetScaleXY(scale, scale);
     }
 
     public static void SetLocalPositionXY(this Transform t, float x, float y)

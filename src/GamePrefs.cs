@@ -81,11 +81,6 @@ public static class GamePrefs
         return Store.GetInt(string.Format("StageStars{0}-{1}", zone, stage), 0);
     }
 
-    public static void SetStageStars(int zone, int stage, int stars)
-    {
-        Store.SetInt(string.Format("StageStars{0}-{1}", zone, stage), stars);
-    }
-
     /// <summary>
     /// The saved checkpoint, as CheckpointData.Serialize writes it; empty when none was saved.
     /// </summary>

@@ -6,5 +6,5 @@ using UnityEngine;
 public static class HashDictionary
 {
     public static readonly int Fly = Animator.StringToHash("Fly");
-    public static readonly int Stun1 = Animator.StringToHash("Stun1");
+    public static readonly int Stun1 = TriggerHelper.Stun1;
 }

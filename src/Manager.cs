@@ -32,12 +32,12 @@ public static class Manager
 
     public static void ShowBuyCoinPopup(int needed)
     {
-        PopupHelper.Open<PopupBehaviour>(SingletonScriptableObject<PrefabFactory>.Instance.BuyCoinPopup, GameManager.MainCanvas.transform);
+        ShowIAPPopup(GameManager.MainCanvas.transform, BuyType.Coin, null);
     }
 
     public static void ShowBuyGemPopup(int needed)
     {
-        PopupHelper.Open<PopupBehaviour>(SingletonScriptableObject<PrefabFactory>.Instance.BuyGemPopup, GameManager.MainCanvas.transform);
+        ShowIAPPopup(GameManager.MainCanvas.transform, BuyType.Gem, null);
     }
 
     /// <summary>

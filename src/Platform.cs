@@ -40,7 +40,6 @@ public class Platform : MonoBehaviour
     protected void SetCollider(float width, float height)
     {
         // The box hangs down and right from the origin, over the tiles it covers.
-        _collider.size = new Vector2(width, height);
-        _collider.offset = new Vector2(width * 0.5f, -height * 0.5f);
+        ColliderHelper.Set(_collider, width, height, width * 0.5f, -height * 0.5f);
     }
 }

@@ -14,11 +14,10 @@ public class PopupBehaviour : MonoBehaviour
 
     public event Callback OnClosed;
 
-    public static int PopupCount { get; private set; }
+    public static int PopupCount { get { return OpenPopups.Count; } }
 
     protected virtual void Awake()
     {
-        PopupCount++;
         OpenPopups.Add(this);
         transform.SetScaleXY(HiddenScale);
         _transitionSequence = DOTween.Sequence()
@@ -48,7 +47,6 @@ public class PopupBehaviour : MonoBehaviour
 
     protected virtual void OnDestroy()
     {
-        PopupCount--;
         OpenPopups.Remove(this);
     }
 

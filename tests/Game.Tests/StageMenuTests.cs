@@ -113,7 +113,7 @@ public class StageMenuTests : GameTest
     [Fact]
     public void StageButtonOpensTheMenuWhoseBoostersToggleAndWhoseContinueAsksOverAnotherCheckpoint()
     {
-        GamePrefs.SetStageStars(1, 2, 2);
+        PlayerPrefs.SetInt("StageStars1-2", 2);
         GamePrefs.MissionIndex = 1;
         GamePrefs.MissionCount = 3;
         StageInfo info = ScriptableObject.CreateInstance<StageInfo>();
