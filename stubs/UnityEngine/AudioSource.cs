@@ -10,7 +10,6 @@ namespace UnityEngine
 
         public AudioClip clip
         {
-            get => _clip;
             set => _clip = value;
         }
 

@@ -5,23 +5,10 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        [SerializeField] private bool _orthographic = true;
         [SerializeField] private float _orthographicSize = 5f;
 
         public static Camera main => Engine.Components.OfType<Camera>()
             .FirstOrDefault(c => c.enabled && c.gameObject.IsLive && c.CompareTag("MainCamera"));
-
-        public bool orthographic
-        {
-            get => _orthographic;
-            set => _orthographic = value;
-        }
-
-        public float orthographicSize
-        {
-            get => _orthographicSize;
-            set => _orthographicSize = value;
-        }
 
         private float UnitsPerPixel => 2f * _orthographicSize / Screen.height;
 

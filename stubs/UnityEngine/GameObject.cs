@@ -11,11 +11,6 @@ namespace UnityEngine
         private bool _activeSelf = true;
         internal bool _asset;
 
-        public GameObject()
-            : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -87,12 +82,9 @@ namespace UnityEngine
         {
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (var needed in new[] { require.m_Type0, require.m_Type1 })
+                if (GetComponent(require.m_Type0) == null)
                 {
-                    if (needed != null && GetComponent(needed) == null)
-                    {
-                        AddComponent(needed);
-                    }
+                    AddComponent(require.m_Type0);
                 }
             }
             if (type == typeof(RectTransform) && transform is Transform old && !(old is RectTransform))
@@ -119,7 +111,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => _components.OfType<T>().FirstOrDefault();
 
-        public Component GetComponent(Type type) => _components.FirstOrDefault(type.IsInstanceOfType);
+        internal Component GetComponent(Type type) => _components.FirstOrDefault(type.IsInstanceOfType);
 
         public T[] GetComponents<T>() => _components.OfType<T>().ToArray();
 

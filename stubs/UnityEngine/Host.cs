@@ -17,11 +17,9 @@ namespace UnityEngine
 
         public static void Frame(float deltaTime)
         {
-            Time.unscaledDeltaTime = deltaTime;
-            Time.deltaTime = deltaTime * Time.timeScale;
-            _time += Time.deltaTime;
+            Time.deltaTime = deltaTime;
+            _time += deltaTime;
             Time.time = (float)_time;
-            Time.frameCount++;
             Input.ApplyPending();
             Engine.RunStarts();
             Engine.RunUpdates("Update");

@@ -4,31 +4,14 @@ namespace UnityEngine
     // Values as in Unity, so that casts and saved key codes agree.
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
         Return = 13,
         Escape = 27,
         Space = 32,
-        Alpha0 = 48,
-        Alpha1 = 49,
-        Alpha2 = 50,
-        Alpha3 = 51,
         A = 97,
         D = 100,
-        E = 101,
         J = 106,
-        K = 107,
-        Q = 113,
-        S = 115,
-        W = 119,
-        UpArrow = 273,
-        DownArrow = 274,
         RightArrow = 275,
         LeftArrow = 276,
-        LeftShift = 304,
         Mouse0 = 323,
-        Mouse1 = 324,
-        Mouse2 = 325,
     }
 }

@@ -1,5 +1,4 @@
 // Part of the plain stand-in for the Unity engine.
-using System;
 using System.Linq;
 
 namespace UnityEngine
@@ -29,9 +28,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null);
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object =>
-            (T)Cloner.Clone(original, parent, false, null);
-
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
             (T)Cloner.Clone(original, parent, worldPositionStays, null);
 
@@ -40,19 +36,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
             (T)Cloner.Clone(original, parent, false, (position, rotation));
-
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null);
-
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null);
-
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) =>
-            Cloner.Clone(original, parent, worldPositionStays, null);
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Cloner.Clone(original, null, false, (position, rotation));
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) =>
-            Cloner.Clone(original, parent, false, (position, rotation));
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
 
@@ -81,8 +64,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) => !(a == b);
-
-        public static implicit operator bool(Object exists) => exists != null;
 
         public override bool Equals(object other) => other is null ? this == null : other is Object o && this == o;
 

@@ -6,31 +6,12 @@ namespace UnityEngine
     {
         [SerializeField] private Color _startColor = Color.white;
         [SerializeField] private int _maxParticles = 1000;
-        [SerializeField] private bool _emissionEnabled = true;
         [SerializeField] private float _rateOverTime = 10f;
         [SerializeField] private Vector3 _shapeScale = Vector3.one;
-        private bool _playing;
 
         public MainModule main => new MainModule(this);
         public EmissionModule emission => new EmissionModule(this);
         public ShapeModule shape => new ShapeModule(this);
-        public bool isPlaying => _playing;
-        public int PlayCount { get; private set; }
-
-        public void Play()
-        {
-            PlayCount++;
-            _playing = true;
-        }
-
-        public void Stop()
-        {
-            _playing = false;
-        }
-
-        public void Clear()
-        {
-        }
 
         public struct MainModule
         {
@@ -61,12 +42,6 @@ namespace UnityEngine
             internal EmissionModule(ParticleSystem system)
             {
                 _system = system;
-            }
-
-            public bool enabled
-            {
-                get => _system._emissionEnabled;
-                set => _system._emissionEnabled = value;
             }
 
             public MinMaxCurve rateOverTime
@@ -111,7 +86,7 @@ namespace UnityEngine
                 this.color = color;
             }
 
-            public Color color { get; set; }
+            public Color color { get; }
 
             public static implicit operator MinMaxGradient(Color color) => new MinMaxGradient(color);
         }

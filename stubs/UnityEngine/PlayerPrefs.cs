@@ -19,9 +19,5 @@ namespace UnityEngine
         public static bool HasKey(string key) => _values.ContainsKey(key);
         public static void DeleteKey(string key) => _values.Remove(key);
         public static void DeleteAll() => _values.Clear();
-
-        public static void Save()
-        {
-        }
     }
 }

@@ -10,7 +10,7 @@ namespace UnityEngine
         internal static void Reset() => _random = new System.Random();
 
         // In [0, 1], both ends included, as Unity's.
-        public static float value => (float)(_random.Next() / (double)(int.MaxValue - 1));
+        private static float value => (float)(_random.Next() / (double)(int.MaxValue - 1));
 
         public static float Range(float min, float max) => min + (max - min) * value;
 
@@ -31,16 +31,6 @@ namespace UnityEngine
                 float angle = Range(0f, 2f * Mathf.PI);
                 float r = Mathf.Sqrt(1f - z * z);
                 return new Vector3(r * Mathf.Cos(angle), r * Mathf.Sin(angle), z);
-            }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float angle = Range(0f, 2f * Mathf.PI);
-                float r = Mathf.Sqrt(value);
-                return new Vector2(r * Mathf.Cos(angle), r * Mathf.Sin(angle));
             }
         }
     }

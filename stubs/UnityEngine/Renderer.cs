@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         None,
         VisibleInsideMask,
-        VisibleOutsideMask,
     }
 
     public class Renderer : Component
@@ -13,7 +12,6 @@ namespace UnityEngine
         [SerializeField] private bool _enabled = true;
         [SerializeField] private int _sortingOrder;
         [SerializeField] private string _sortingLayerName = "Default";
-        [SerializeField] private Material _material;
 
         public bool enabled
         {
@@ -32,18 +30,6 @@ namespace UnityEngine
             get => _sortingLayerName;
             set => _sortingLayerName = value;
         }
-
-        public Material material
-        {
-            get => _material;
-            set => _material = value;
-        }
-
-        public Material sharedMaterial
-        {
-            get => _material;
-            set => _material = value;
-        }
     }
 
     public sealed class SpriteRenderer : Renderer
@@ -51,7 +37,6 @@ namespace UnityEngine
         [SerializeField] private Sprite _sprite;
         [SerializeField] private Color _color = Color.white;
         [SerializeField] private bool _flipX;
-        [SerializeField] private bool _flipY;
         [SerializeField] private SpriteMaskInteraction _maskInteraction;
 
         public Sprite sprite
@@ -72,15 +57,8 @@ namespace UnityEngine
             set => _flipX = value;
         }
 
-        public bool flipY
-        {
-            get => _flipY;
-            set => _flipY = value;
-        }
-
         public SpriteMaskInteraction maskInteraction
         {
-            get => _maskInteraction;
             set => _maskInteraction = value;
         }
     }
@@ -91,7 +69,6 @@ namespace UnityEngine
 
         public SpriteMaskInteraction maskInteraction
         {
-            get => _maskInteraction;
             set => _maskInteraction = value;
         }
     }

@@ -8,13 +8,11 @@ namespace UnityEngine.Rendering
 
         public string sortingLayerName
         {
-            get => _sortingLayerName;
             set => _sortingLayerName = value;
         }
 
         public int sortingOrder
         {
-            get => _sortingOrder;
             set => _sortingOrder = value;
         }
     }

@@ -18,13 +18,9 @@ namespace UnityEngine.UI
     public class Button : Selectable
     {
         // The listeners added in code are not serialized, so a copy starts with none, as in Unity.
-        private ButtonClickedEvent _onClick = new ButtonClickedEvent();
+        private readonly ButtonClickedEvent _onClick = new ButtonClickedEvent();
 
-        public ButtonClickedEvent onClick
-        {
-            get => _onClick;
-            set => _onClick = value;
-        }
+        public ButtonClickedEvent onClick => _onClick;
 
         public class ButtonClickedEvent : UnityEvent
         {
