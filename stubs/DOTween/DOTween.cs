@@ -11,22 +11,22 @@ namespace DG.Tweening
 
         public static Sequence Sequence() => new Sequence();
 
-        public static int Kill(object targetOrId, bool complete = false)
+        public static int Kill(object targetOrId)
         {
             var tweens = TweenManager.WithTarget(targetOrId);
             foreach (var tween in tweens)
             {
-                tween.Kill(complete);
+                tween.Kill();
             }
             return tweens.Count;
         }
 
-        public static int Restart(object targetOrId, bool includeDelay = true, float changeDelayTo = -1f)
+        public static int Restart(object targetOrId)
         {
             var tweens = TweenManager.WithTarget(targetOrId);
             foreach (var tween in tweens)
             {
-                tween.Restart(includeDelay, changeDelayTo);
+                tween.Restart();
             }
             return tweens.Count;
         }

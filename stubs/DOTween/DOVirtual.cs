@@ -3,8 +3,7 @@ namespace DG.Tweening
 {
     public static class DOVirtual
     {
-        // Time scale is not modelled, so ignoreTimeScale changes nothing.
-        public static Tween DelayedCall(float delay, TweenCallback callback, bool ignoreTimeScale = true)
+        public static Tween DelayedCall(float delay, TweenCallback callback)
         {
             return DOTween.Sequence().AppendInterval(delay).AppendCallback(callback);
         }

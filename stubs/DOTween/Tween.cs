@@ -234,12 +234,8 @@ namespace DG.Tweening
             Playing = !AtEnd(Backwards);
         }
 
-        internal void DoRestart(bool includeDelay, float changeDelayTo)
+        internal void DoRestart(bool includeDelay)
         {
-            if (changeDelayTo >= 0f)
-            {
-                Delay = changeDelayTo;
-            }
             Rewind();
             _delayElapsed = includeDelay ? 0f : Delay;
             Backwards = false;
@@ -274,13 +270,14 @@ namespace DG.Tweening
             }
         }
 
-        internal float Elapsed(bool includeLoops)
+        // Over all loops; an endless tween gives the part of its current loop.
+        internal float Elapsed()
         {
             if (Duration <= 0f)
             {
                 return IsComplete ? 1f : 0f;
             }
-            if (includeLoops && !IsInfinite)
+            if (!IsInfinite)
             {
                 return _position / FullDuration;
             }

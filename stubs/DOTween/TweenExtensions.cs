@@ -37,11 +37,11 @@ namespace DG.Tweening
             }
         }
 
-        public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1f)
+        public static void Restart(this Tween t, bool includeDelay = true)
         {
             if (t != null && t.IsControllable)
             {
-                t.DoRestart(includeDelay, changeDelayTo);
+                t.DoRestart(includeDelay);
             }
         }
 
@@ -54,24 +54,18 @@ namespace DG.Tweening
             }
         }
 
-        public static void Kill(this Tween t, bool complete = false)
+        public static void Kill(this Tween t)
         {
-            if (t == null || !t.IsControllable)
+            if (t != null && t.IsControllable)
             {
-                return;
+                t.KillInternal(true);
             }
-            if (complete)
-            {
-                t.DoComplete();
-            }
-            t.KillInternal(true);
         }
 
         public static bool IsActive(this Tween t) => t != null && t.Active;
 
         public static bool IsPlaying(this Tween t) => t != null && t.Active && t.Playing;
 
-        public static float ElapsedPercentage(this Tween t, bool includeLoops = true) =>
-            t != null && t.Active ? t.Elapsed(includeLoops) : 0f;
+        public static float ElapsedPercentage(this Tween t) => t != null && t.Active ? t.Elapsed() : 0f;
     }
 }

@@ -63,10 +63,10 @@ namespace UnityEngine
             return prefab;
         }
 
-        public static Sprite CreateSprite(string name, float width, float height, float pixelsPerUnit = 100f)
+        public static Sprite CreateSprite(string name, float width, float height)
         {
             var sprite = CreateAsset<Sprite>(name);
-            sprite.Set(new Rect(0f, 0f, width, height), pixelsPerUnit);
+            sprite.Set(new Rect(0f, 0f, width, height));
             return sprite;
         }
 

@@ -10,10 +10,9 @@ namespace UnityEngine
         {
         }
 
-        internal void Set(Rect rect, float pixelsPerUnit)
+        internal void Set(Rect rect)
         {
             _rect = rect;
-            _pixelsPerUnit = pixelsPerUnit;
         }
 
         public Rect rect => _rect;
