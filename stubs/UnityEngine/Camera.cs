@@ -7,8 +7,7 @@ namespace UnityEngine
     {
         [SerializeField] private float _orthographicSize = 5f;
 
-        public static Camera main => Engine.Components.OfType<Camera>()
-            .FirstOrDefault(c => c.enabled && c.gameObject.IsLive && c.CompareTag("MainCamera"));
+        public static Camera main => Engine.LiveComponents().OfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 
         private float UnitsPerPixel => 2f * _orthographicSize / Screen.height;
 

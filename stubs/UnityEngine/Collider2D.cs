@@ -56,7 +56,7 @@ namespace UnityEngine
 
         internal static void Run()
         {
-            var colliders = Engine.Components.OfType<Collider2D>().Where(c => c.enabled && c.gameObject.IsLive).ToArray();
+            var colliders = Engine.LiveComponents().OfType<Collider2D>().Where(c => c.enabled).ToArray();
             var now = new HashSet<(Collider2D, Collider2D)>();
             var entered = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Length; i++)

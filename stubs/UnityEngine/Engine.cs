@@ -94,11 +94,7 @@ namespace UnityEngine
                 case Transform _:
                     break;
                 case Component component:
-                    if (component is MonoBehaviour mb && mb._awoken)
-                    {
-                        mb.Deactivate();
-                        mb.InvokeMessage("OnDestroy");
-                    }
+                    SendDestroy(component);
                     component._gameObject._components.Remove(component);
                     Forget(component);
                     break;
@@ -113,15 +109,20 @@ namespace UnityEngine
         {
             foreach (var component in go._components.ToArray())
             {
-                if (component is MonoBehaviour mb && mb._awoken && !mb._destroyed)
-                {
-                    mb.Deactivate();
-                    mb.InvokeMessage("OnDestroy");
-                }
+                SendDestroy(component);
             }
             foreach (var child in go.transform._children.ToArray())
             {
                 SendDestroy(child._gameObject);
+            }
+        }
+
+        private static void SendDestroy(Component component)
+        {
+            if (component is MonoBehaviour mb && mb._awoken && !mb._destroyed)
+            {
+                mb.Deactivate();
+                mb.InvokeMessage("OnDestroy");
             }
         }
 
@@ -138,6 +139,9 @@ namespace UnityEngine
             go._destroyed = true;
             All.Remove(go);
         }
+
+        // A snapshot of the components in the scene, active and not destroyed.
+        internal static Component[] LiveComponents() => Components.Where(c => c.gameObject.IsLive).ToArray();
 
         private static IEnumerable<MonoBehaviour> Behaviours() => Components.OfType<MonoBehaviour>().ToArray();
 

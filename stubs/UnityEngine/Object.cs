@@ -1,10 +1,14 @@
 // Part of the plain stand-in for the Unity engine.
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
     public class Object
     {
+        private static readonly Dictionary<(Type, string), MethodInfo> _messages = new Dictionary<(Type, string), MethodInfo>();
         private string _name = "";
         internal bool _destroyed;
 
@@ -24,6 +28,24 @@ namespace UnityEngine
         internal virtual void SetName(string value)
         {
             _name = value;
+        }
+
+        // Calls a message method (Awake, Update, OnTriggerEnter2D...) that the script declares, private ones too;
+        // the only message with an argument is OnTriggerEnter2D's collider.
+        internal void InvokeMessage(string name, object argument = null)
+        {
+            var type = GetType();
+            if (!_messages.TryGetValue((type, name), out var method))
+            {
+                var parameters = argument != null ? new[] { typeof(Collider2D) } : Type.EmptyTypes;
+                const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                for (var t = type; method == null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType)
+                {
+                    method = t.GetMethod(name, flags, null, parameters, null);
+                }
+                _messages[(type, name)] = method;
+            }
+            method?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, argument != null ? new[] { argument } : null, null);
         }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null);
@@ -48,7 +70,7 @@ namespace UnityEngine
         }
 
         public static T[] FindObjectsOfType<T>() =>
-            Engine.Components.ToArray().Where(c => c.gameObject.IsLive).OfType<T>().ToArray();
+            Engine.LiveComponents().OfType<T>().ToArray();
 
         public static bool operator ==(Object a, Object b)
         {

@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, Object> _assets = new Dictionary<string, Object>();
 
-        public static Object Load(string path) => _assets.TryGetValue(path, out var asset) && asset != null ? asset : null;
+        private static Object Load(string path) => _assets.TryGetValue(path, out var asset) && asset != null ? asset : null;
 
         public static T Load<T>(string path) where T : Object
         {
