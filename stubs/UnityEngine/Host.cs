@@ -17,11 +17,9 @@ namespace UnityEngine
 
         public static void Frame(float deltaTime)
         {
-            Time.unscaledDeltaTime = deltaTime;
-            Time.deltaTime = deltaTime * Time.timeScale;
-            _time += Time.deltaTime;
+            Time.deltaTime = deltaTime;
+            _time += deltaTime;
             Time.time = (float)_time;
-            Time.frameCount++;
             Input.ApplyPending();
             Engine.RunStarts();
             Engine.RunUpdates("Update");
@@ -65,10 +63,10 @@ namespace UnityEngine
             return prefab;
         }
 
-        public static Sprite CreateSprite(string name, float width, float height, float pixelsPerUnit = 100f)
+        public static Sprite CreateSprite(string name, float width, float height)
         {
             var sprite = CreateAsset<Sprite>(name);
-            sprite.Set(new Rect(0f, 0f, width, height), pixelsPerUnit);
+            sprite.Set(new Rect(0f, 0f, width, height));
             return sprite;
         }
 
