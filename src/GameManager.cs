@@ -1,11 +1,14 @@
 using UnityEngine;
 
-public static class GameManager
+/// <summary>
+/// The main scene's start: it sits on the root canvas and starts the player's config.
+/// </summary>
+public class GameManager : MonoBehaviour
 {
     /// <summary>
-    /// The root UI canvas, which the scene that holds it sets. Popups and the shop cursor open on it.
+    /// The root UI canvas. Popups and the shop cursor open on it.
     /// </summary>
-    public static Canvas MainCanvas { get; set; }
+    public static Canvas MainCanvas { get; private set; }
 
     public static bool EnableBoosterDamage { get; set; }
 
@@ -20,5 +23,12 @@ public static class GameManager
         EnableBoosterDamage = false;
         EnableBoosterMana = false;
         EnableBoosterShield = false;
+    }
+
+    private void Awake()
+    {
+        MainCanvas = GetComponent<Canvas>();
+        PlayerConfig.Instance.Init();
+        PlayerConfig.Instance.UpdateConfig();
     }
 }

@@ -10,6 +10,7 @@ namespace UnityEngine
         internal static ScriptableObject CreateInstance(Type type)
         {
             var instance = (ScriptableObject)Activator.CreateInstance(type, true);
+            Cloner.Fill(instance, type, typeof(ScriptableObject), 0);
             instance.InvokeMessage("Awake");
             instance.InvokeMessage("OnEnable");
             return instance;

@@ -59,6 +59,14 @@ public abstract class GameTest
     }
 
     /// <summary>
+    /// The main scene's root canvas with the game's start script, made once the assets are placed.
+    /// </summary>
+    protected static Canvas MainCanvas()
+    {
+        return new GameObject("Canvas", typeof(Canvas), typeof(GameManager)).GetComponent<Canvas>();
+    }
+
+    /// <summary>
     /// A prefab with the given scripts: an asset, outside the scene.
     /// </summary>
     protected static GameObject Prefab(string name, params System.Type[] components)

@@ -12,7 +12,6 @@ public class OfferTests : GameTest
     // The shop's prefabs and art; an offer item holds its frame, its icon (child 1) and its amount.
     public OfferTests()
     {
-        GameManager.MainCanvas = new GameObject("Canvas", typeof(Canvas)).GetComponent<Canvas>();
         _sprites = ScriptableObject.CreateInstance<SpriteFactory>();
         Host.PlaceResource("SpriteFactory", _sprites);
         _grey = Host.CreateAsset<Material>("Grey");
@@ -43,6 +42,7 @@ public class OfferTests : GameTest
         Set(prefabs, "_confirmPurchaseOfferPopup", confirm.gameObject);
         Set(prefabs, "_buyGemPopup", Prefab("BuyGem", typeof(PopupBehaviour)));
         Host.PlaceResource("PrefabFactory", prefabs);
+        MainCanvas();
     }
 
     private static ShopBuyButton BuyButton(GameObject parent)

@@ -6,15 +6,13 @@ using Xunit;
 public class PlayerDataTests : GameTest
 {
     /// <summary>
-    /// The PlayerConfig asset as the engine loads it: its attack tables, throw and run attack
-    /// entries, and prefabs for the bullets, effects and sounds of each hit.
+    /// The PlayerConfig asset as the engine loads it: its attack tables, and prefabs for the bullets,
+    /// effects and sounds of each hit. Its throw and run attack entries are the loader's.
     /// </summary>
     private static PlayerConfig Player()
     {
         PlayerConfig config = ScriptableObject.CreateInstance<PlayerConfig>();
         Set(config, "_attackConfig", ScriptableObject.CreateInstance<AttackDataConfig>());
-        Set(config, "_throwData", new ThrowData());
-        Set(config, "_runAttackDatas", new[] { new RunAttackData(), new RunAttackData() });
         Set(config, "_groundBulletPrefabs", Prefabs("Bullet", 5));
         Set(config, "_airBulletPrefab", Host.CreatePrefab("Air1"));
         Set(config, "_airBulletPrefab2", Host.CreatePrefab("Air2"));
@@ -73,7 +71,7 @@ public class PlayerDataTests : GameTest
         GamePrefs.PlayerLevel = 5;
         GamePrefs.GroundAttackLevel = ground;
         GamePrefs.AirAttackLevel = air;
-        config.UpdateConfig();
+        MainCanvas();
 
         GroundAttackHit[] hits = config.GroundAttackHits;
         AirAttackHit[] airHits = config.AirAttackHits;
@@ -111,23 +109,23 @@ public class PlayerDataTests : GameTest
     public void ThrowDataComesFromHoldThrowLevelOne()
     {
         PlayerConfig config = Player();
-        config.UpdateConfig();
+        MainCanvas();
         Assert.Null(config.ThrowData);
 
-        GamePrefs.HoldThrowLevel = 2;
+        GamePrefs.HoldThrowLevel = 3;
         ThrowDataAdapter data = config.ThrowData;
 
-        Assert.Equal(30, data.Damage);
+        Assert.Equal(40, data.Damage);
         Assert.Equal(1, Get<int>(data, "_force"));
-        Assert.Equal(45, Get<int>(data, "_bulletDamage"));
+        Assert.Equal(60, Get<int>(data, "_bulletDamage"));
         Assert.Equal(3, Get<int>(data, "_bulletForce"));
-        Assert.Equal(1.5f, Get<float>(data, "_fallSlideDistance"));
-        Assert.Same(config.ThrowAttackEffects[1], Get<GameObject>(data, "_attackEffectPrefab"));
+        Assert.Equal(2.5f, Get<float>(data, "_fallSlideDistance"));
+        Assert.Same(config.ThrowAttackEffects[2], Get<GameObject>(data, "_attackEffectPrefab"));
         Assert.NotSame(data, config.ThrowData);
     }
 
     [Fact]
-    public void UpdateConfigAndLevelChangesLoadTheLevelsDataAndEffects()
+    public void TheStartAndLevelChangesLoadTheLevelsDataAndEffects()
     {
         PlayerConfig config = Player();
         PlayerEffectConfig[] effects = Get<PlayerEffectConfig[]>(PlayerLevelConfig.Instance, "_effectConfigs");
@@ -136,9 +134,8 @@ public class PlayerDataTests : GameTest
         Set(PlayerLevelConfig.Instance.GetLevelData(3), "_effectConfigIndex", 1);
         Set(PlayerLevelConfig.Instance.GetLevelData(4), "_effectConfigIndex", 1);
         GamePrefs.PlayerLevel = 2;
-        config.Init();
 
-        config.UpdateConfig();
+        MainCanvas();
         Assert.Equal(25, config.LevelData.Damage);
         Assert.Same(low.GroundAttacks, config.GroundAttackEffects);
 

@@ -52,9 +52,6 @@ public class PreviewTests : GameTest
             Set(gun.NormalBullet, "_hitEffect", Fx("BulletHit"));
         }
         Set(config, "_attackConfig", attacks);
-        RunAttackData punch = new RunAttackData();
-        Set(punch, "_attackEffect", Fx("Punch"));
-        Set(config, "_runAttackDatas", new[] { punch, punch });
         Set(config, "_groundAttackSounds", Enumerable.Range(1, 5).Select(i => Host.CreateAsset<AudioClip>("Hit" + i)).ToArray());
         PlayerEffectConfig look = PlayerLevelConfig.Instance.GetEffectConfig(1);
         Set(look, "_groundAttacks", Enumerable.Range(1, 5).Select(i => Fx("Slash" + i)).ToArray());
@@ -63,7 +60,7 @@ public class PreviewTests : GameTest
         Set(look, "_airAttackDamages", Enumerable.Range(0, 3).Select(i => (DoubleGameObject)Pair()).ToArray());
         Set(look, "_airAttack", Fx("AirSlash"));
         Set(look, "_doubleJumpAttack", Fx("Kick"));
-        config.UpdateConfig();
+        MainCanvas();
         DlexConfig dlex = Hero<DlexConfig>();
         Set(dlex.DefendData, "_shieldEffect", Fx("Shield"));
         Set(dlex.DefendData, "_hitEffect", Fx("Spark"));
@@ -136,12 +133,10 @@ public class PreviewTests : GameTest
     private static T Hero<T>() where T : HeroConfig
     {
         T hero = ScriptableObject.CreateInstance<T>();
-        Set(hero, "_groundAttackDatas", Enumerable.Range(0, 5).Select(i =>
+        foreach (GroundAttackData hit in hero.GroundAttackDatas)
         {
-            GroundAttackData hit = new GroundAttackData();
             Set(hit, "_readyTime", 0.3f);
-            return hit;
-        }).ToArray());
+        }
         return hero;
     }
 

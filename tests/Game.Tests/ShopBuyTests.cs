@@ -40,7 +40,7 @@ public class ShopBuyTests : GameTest
         Set(prefabs, "_shopCursorObj", cursor);
         Host.PlaceResource("PrefabFactory", prefabs);
 
-        GameManager.MainCanvas = new GameObject("Canvas", typeof(Canvas)).GetComponent<Canvas>();
+        MainCanvas();
     }
 
     private static ShopBuyButton BuyButton(GameObject parent)

@@ -42,9 +42,7 @@ public class ShopInspectorTests : GameTest
         Host.PlaceResource("PrefabFactory", prefabs);
 
         Set(PlayerConfig.Instance, "_attackConfig", ScriptableObject.CreateInstance<AttackDataConfig>());
-        RunAttackData run = new RunAttackData();
-        run.SetDamage(25);
-        Set(PlayerConfig.Instance, "_runAttackDatas", new[] { run, new RunAttackData() });
+        PlayerConfig.Instance.GetRunAttackData(2).SetDamage(25);
         Set(ShopConfig.Instance.CostumeConfig, "_heroConfigs", new HeroConfig[] { null, Hero<DlexConfig>(), Hero<ClexConfig>() });
 
         GameObject root = Inactive("Shop", typeof(ShopManager));
@@ -91,16 +89,12 @@ public class ShopInspectorTests : GameTest
         return range;
     }
 
-    // Two ground hits of 40 and 70; the rest is the config's defaults.
+    // The first ground hit deals 40 and the last 70; the rest is as the loader gives it.
     private static T Hero<T>() where T : HeroConfig
     {
         T hero = ScriptableObject.CreateInstance<T>();
-        Set(hero, "_groundAttackDatas", new[] { 40, 70 }.Select(damage =>
-        {
-            GroundAttackData hit = new GroundAttackData();
-            Set(hit, "_damage", damage);
-            return hit;
-        }).ToArray());
+        Set(hero.GroundAttackDatas[0], "_damage", 40);
+        Set(hero.GroundAttackDatas.Last(), "_damage", 70);
         return hero;
     }
 
@@ -253,7 +247,7 @@ public class ShopInspectorTests : GameTest
     [InlineData(false, SkillType.Shooting, 2, false, "REQ LEVEL 3", "FFEEE", "Damage 15,Auto Off,Ammo 15,Piercing Off")]
     [InlineData(false, SkillType.RunAttack, 1, true, "REQ LEVEL 5", "F", "Damage 0+25,Run On")]
     [InlineData(false, SkillType.HoldAction, 0, true, "UNLOCKED", "N", "Shield On")]
-    [InlineData(true, SkillType.GroundAttack, 0, true, "LEVEL 5", "FFFFF", "Damage 40,Critical 70,Combo 2")]
+    [InlineData(true, SkillType.GroundAttack, 0, true, "LEVEL 5", "FFFFF", "Damage 40,Critical 70,Combo 5")]
     [InlineData(true, SkillType.SpecialSkill, 0, true, "LEVEL 5", "FFFFF", "Damage 100,Combo Clear")]
     public void SkillShowsItsLevelKnobsAndRows(bool hero, SkillType skill, int level, bool preview, string levelText, string knobs, string rows)
     {
@@ -305,9 +299,10 @@ public class ShopInspectorTests : GameTest
     [Fact]
     public void PanelReturnsToTheCharacterOnTabSwitchOrUnfocusAndHidesOnMisc()
     {
+        GamePrefs.PlayerType = PlayerType.Clex;
         Open();
         string character = Rows(Root("_costumeRoot"));
-        Assert.Equal("HP 3,Mana 3,Damage 20,Critical 24,GunDamage L,Ammo L", character);
+        Assert.Equal("HP 5,Mana 5,Damage 40,Critical 70,GunDamage 20,Ammo 20", character);
 
         _inspector.InspectSkill(SkillType.HoldAction, 0);
         _shop.UnfocusItem();

@@ -12,8 +12,6 @@ public class StageMenuTests : GameTest
     public StageMenuTests()
     {
         ForgetCheckpoint();
-        GameManager.MainCanvas = new GameObject("Canvas", typeof(Canvas)).GetComponent<Canvas>();
-        _canvas = GameManager.MainCanvas.transform;
         SpriteFactory sprites = ScriptableObject.CreateInstance<SpriteFactory>();
         Set(sprites, "_iconGem", Host.CreateSprite("Gem", 8, 8));
         Set(sprites, "_iconCoinStageMenu", Host.CreateSprite("Coin", 8, 8));
@@ -31,6 +29,7 @@ public class StageMenuTests : GameTest
         Set(prefabs, "_buyCoinPopup", Host.CreatePrefab("BuyCoin").AddComponent<PopupBehaviour>().gameObject);
         Set(prefabs, "_previewCharacters", new[] { Host.CreatePrefab("Alex"), null, null });
         Host.PlaceResource("PrefabFactory", prefabs);
+        _canvas = MainCanvas().transform;
     }
 
     // A new session: the saved checkpoint is read again from GamePrefs.
