@@ -41,8 +41,12 @@ public class PreviewButton : MonoBehaviour
         _pressTween = transform.DOScale(1f, PressDuration);
     }
 
-    private void OnDestroy()
+    /// <summary>
+    /// Back in the pool, the button is let out, so its next preview starts it unpressed.
+    /// </summary>
+    private void OnDisable()
     {
         _pressTween.SafeKill();
+        transform.localScale = Vector3.one;
     }
 }

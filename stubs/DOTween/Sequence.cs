@@ -120,7 +120,7 @@ namespace DG.Tweening
                     }
                     else if (to >= item.Time)
                     {
-                        item.Tween.NestedGoto(to - item.Time);
+                        item.Tween.NestedGoto(Local(item, to));
                     }
                 }
                 return;
@@ -137,10 +137,15 @@ namespace DG.Tweening
                 }
                 else if (from > item.Time)
                 {
-                    item.Tween.NestedGoto(to - item.Time);
+                    item.Tween.NestedGoto(Local(item, to));
                 }
             }
         }
+
+        // The same float sum that set the sequence's end: once it is reached, the nested tween is at its end too,
+        // even where to - item.Time falls short of its duration in float.
+        private static float Local(Item item, float to) =>
+            to >= item.Time + item.Tween.FullDuration ? item.Tween.FullDuration : to - item.Time;
 
         // Later items first, so an actor driven by several tweens ends at the first one's start.
         internal override void ResetToStart()

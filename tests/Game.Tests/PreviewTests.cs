@@ -175,9 +175,13 @@ public class PreviewTests : GameTest
     public void GroundAttackPressesEachHitAndKnocksTheWolfBackInALoop()
     {
         Open();
+        // Replaced mid-hold, the held button goes back to the pool let out.
+        _preview.PreviewSkill(SkillType.HoldAction, 1);
+        Host.Run(1f);
         _preview.PreviewSkill(SkillType.GroundAttack, 2);
         Transform[] buttons = Field("_actionButtonRoot").Cast<Transform>().ToArray();
         Assert.Equal("Attack,Attack,Attack", Buttons);
+        Assert.All(buttons, b => Assert.Equal(1f, b.localScale.x));
         Assert.Equal(new Vector3(320, 0, 0), Wolf.localPosition);
         int from = Anim.TriggerLog.Count;
 

@@ -318,16 +318,17 @@ public class StageMenuTests : GameTest
         Host.Run(0.4f);
         Assert.Equal((3, 1, 0), (ends, completes, _canvas.childCount));
 
-        EffectHelper.PlayPlusFXTransfrom(target, end, fx, 2, 0.5f, 0.2f, () => ends++, () => completes++);
-        EffectHelper.PlayPlusFollow(target, end, fx, 2, 0.5f, 0.2f);
-        flights = Flights();
+        // Timings whose sums are not exact in float: each flight still ends at its end.
+        EffectHelper.PlayPlusFXTransfrom(target, end, fx, 3, 0.4f, 0.25f, () => ends++, () => completes++);
+        EffectHelper.PlayPlusFollow(target, end, fx, 3, 0.5f, 0.4f);
         Host.Run(0.1f);
         target.position = new Vector3(0, 4, 0);
         Host.Run(0.2f);
-        Assert.Equal(new[] { 6f, 2f, 6f, 2f }, X(flights));
-        Assert.Equal(new[] { 0f, 3.2f, 0f, 3.2f }, flights.Select(f => (float)System.Math.Round(f.position.y, 2)));
-        Host.Run(0.5f);
-        Assert.Equal((5, 2, 0), (ends, completes, _canvas.childCount));
+        flights = Flights().Where(f => f.gameObject.activeSelf).ToArray();
+        Assert.Equal(new[] { 7.5f, 1.25f, 6f, 2f }, X(flights));
+        Assert.Equal(new[] { 0f, 3.5f, 0f, 3.2f }, flights.Select(f => (float)System.Math.Round(f.position.y, 2)));
+        Host.Run(0.65f);
+        Assert.Equal((6, 2, 0), (ends, completes, _canvas.childCount));
 
         EffectHelper.PlayPlusFXSphere(Vector3.zero, end, fx, 2f, 4, 1f, 0f, () => ends++, () => completes++);
         flights = Flights();
@@ -337,7 +338,7 @@ public class StageMenuTests : GameTest
         Assert.Equal(0f, Vector3.Dot(ring[0].normalized, ring[1].normalized), 3);
         Assert.Equal(-1f, Vector3.Dot(ring[0].normalized, ring[2].normalized), 3);
         Host.Run(0.65f);
-        Assert.Equal((9, 3, 0), (ends, completes, _canvas.childCount));
+        Assert.Equal((10, 3, 0), (ends, completes, _canvas.childCount));
 
         EffectHelper.PlayPlusSpread(Vector3.zero, end, fx, 2f, 3, 0.2f, 0.1f, 0.5f, 0.4f, () => completes++);
         flights = Flights();
