@@ -3,7 +3,8 @@ using System;
 
 /// <summary>
 /// The whole save is kept as one key-value list in memory. The getters and setters touch only that
-/// list, and Save uploads it serialized.
+/// list, and Save uploads it serialized. Without a loaded list the getters give their defaults and
+/// the setters change nothing, so no unloaded list is ever uploaded over the cloud save.
 /// </summary>
 public class AndroidCloudHelper : ICloudHelper
 {
@@ -59,58 +60,64 @@ public class AndroidCloudHelper : ICloudHelper
 
     bool ICloudHelper.HasKey(string key)
     {
-        return _keyValues.HasKey(key);
+        return _keyValues != null && _keyValues.HasKey(key);
     }
 
     void ICloudHelper.RemoveKey(string key)
     {
-        _keyValues.Remove(key);
+        if (_keyValues != null)
+            _keyValues.Remove(key);
     }
 
     void ICloudHelper.Clear()
     {
-        _keyValues.Clear();
+        if (_keyValues != null)
+            _keyValues.Clear();
     }
 
     int ICloudHelper.GetInt(string key, int defaultValue)
     {
-        return _keyValues.GetInt(key, defaultValue);
+        return _keyValues != null ? _keyValues.GetInt(key, defaultValue) : defaultValue;
     }
 
     void ICloudHelper.SetInt(string key, int value)
     {
         // Setters change only the in-memory list. Nothing persists until Save.
-        _keyValues.SetInt(key, value);
+        if (_keyValues != null)
+            _keyValues.SetInt(key, value);
     }
 
     long ICloudHelper.GetLong(string key, long defaultValue)
     {
-        return _keyValues.GetLong(key, defaultValue);
+        return _keyValues != null ? _keyValues.GetLong(key, defaultValue) : defaultValue;
     }
 
     void ICloudHelper.SetLong(string key, long value)
     {
-        _keyValues.SetLong(key, value);
+        if (_keyValues != null)
+            _keyValues.SetLong(key, value);
     }
 
     float ICloudHelper.GetFloat(string key, float defaultValue)
     {
-        return _keyValues.GetFloat(key, defaultValue);
+        return _keyValues != null ? _keyValues.GetFloat(key, defaultValue) : defaultValue;
     }
 
     void ICloudHelper.SetFloat(string key, float value)
     {
-        _keyValues.SetFloat(key, value);
+        if (_keyValues != null)
+            _keyValues.SetFloat(key, value);
     }
 
     string ICloudHelper.GetString(string key, string defaultValue)
     {
-        return _keyValues.GetString(key, defaultValue);
+        return _keyValues != null ? _keyValues.GetString(key, defaultValue) : defaultValue;
     }
 
     void ICloudHelper.SetString(string key, string value)
     {
-        _keyValues.SetString(key, value);
+        if (_keyValues != null)
+            _keyValues.SetString(key, value);
     }
 
     #endregion

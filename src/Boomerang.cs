@@ -61,6 +61,8 @@ public class Boomerang: MonoBehaviour {
     }
 
     public void Disappear() {
+        // The flight's tweens end too, or they would go on moving it and later hide it again.
+        DOTween.Kill(transform);
         _ghostEffect.EndGhosting();
         gameObject.SetActive(false);
     }

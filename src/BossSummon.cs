@@ -64,7 +64,7 @@ public class BossSummon : MonoBehaviour {
     private List<Enemy> _enemySummoned = new List<Enemy>();
 
     public int MaxSummon { get { return _maxSummon; } set { _maxSummon = value; } }
-    public bool CanSummon { get { return NumSummoned() <= _maxSummon; } }
+    public bool CanSummon { get { return NumSummoned() < _maxSummon; } }
 
     private void Awake() {
 #if UNITY_EDITOR
@@ -143,8 +143,10 @@ public class BossSummon : MonoBehaviour {
     }
 
     public void Summon(Vector3 position, bool forceSummon) {
-        var spawner = _summonPoints[0].EnemySpawner;
-        spawner.transform.position = position;        
+        // Every point is moved there, as the shuffled summon may pick any of them.
+        foreach (var summonPoint in _summonPoints) {
+            summonPoint.EnemySpawner.transform.position = position;
+        }
         Summon(forceSummon);
     }
 

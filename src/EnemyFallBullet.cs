@@ -35,8 +35,8 @@ public class EnemyFallBullet : BaseEnemyBullet {
                 ExtensionMethods.Create(_config.FallSignalEffect, transform.position + _config.FallSignalEffect.transform.position);
                 // _delayCD has overshot below zero, so swing is the distance the stone would have
                 // fallen in that overshoot. For example, speed 5, acceleration 10 and _delayCD
-                // -0.02 give a swing of -0.098.
-                var swing = _config.FallSpeed * _delayCD + 0.5f * _config.AccelerateSpeed * _delayCD * _delayCD;
+                // -0.02 give a swing of -0.102.
+                var swing = _config.FallSpeed * _delayCD - 0.5f * _config.AccelerateSpeed * _delayCD * _delayCD;
                 transform.TranslateY(swing);                
             }
             return;

@@ -281,6 +281,15 @@ public class PreviewManager : MonoBehaviour
         OnDestroyPreviewButtons();
         _actingSequence.SafeKill();
         _scaleTween.SafeKill();
+
+        // The shop and the carousel may be gone first when the whole scene goes.
+        if (ShopManager.SelectCharacter != null)
+            ShopManager.SelectCharacter.OnSelectCharacter -= OnSelectCharacter;
+        if (SimpleSingleton<ShopManager>.Instance != null)
+        {
+            SimpleSingleton<ShopManager>.Instance.OnSwitchTab -= OnSwitchShopTab;
+            SimpleSingleton<ShopManager>.Instance.OnFocusItem -= OnFocusItem;
+        }
     }
 
     #region Preview Item
@@ -1844,7 +1853,7 @@ public class PreviewManager : MonoBehaviour
         Transform bulletTransform = prefab.CreateLocal(_bulletRoot).transform;
         bulletTransform.SetLocalPositionXY(-150f, 70f);
 
-        Vector3 lastPos = bulletTransform.localPosition;
+        Vector3 lastPos = bulletTransform.position;
 
         var parameter = new TweenParams();
         parameter.SetEase(Ease.Linear);

@@ -190,7 +190,10 @@ public class ShopBuyButton : MonoBehaviour
     public void SolveAffordable(Callback<bool> onFinish)
     {
         if (_buyData.CanBuy)
+        {
             onFinish.SafeInvoke(true);
+            return;
+        }
 
         switch (_buyData.Type)
         {

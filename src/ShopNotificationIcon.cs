@@ -60,5 +60,6 @@ public class ShopNotificationIcon : MonoBehaviour
 	private void OnDestroy()
 	{
 		Messenger.RemoveListener<int>(EventID.PlayerLevelChanged, CheckNotificationIcon);
+		_tween.SafeKill();
 	}
 }

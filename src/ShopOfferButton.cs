@@ -113,6 +113,8 @@ public class ShopOfferButton : ShopBaseButton
         }
         else
         {
+            // A new period shows the clock again that a purchase hid.
+            _clockBG.transform.parent.SetShow();
             UpdateTimeText();
         }
     }

@@ -196,7 +196,9 @@ public class ShopSelectCharacter : SimpleSingleton<ShopSelectCharacter>
 
             // Cancels the root's spin so characters stay upright.
             _characters[i].rotation = Quaternion.identity;
-            _characters[i].SetScaleXY(Mathf.Lerp(_scaleRange.Max, _scaleRange.Min, range));
+            // Alex keeps the scale of his pulse while it plays.
+            if (i != 0 || !_alexTintScale.IsPlaying())
+                _characters[i].SetScaleXY(Mathf.Lerp(_scaleRange.Max, _scaleRange.Min, range));
             var c = Color.Lerp(Color.white, _maxDepthColor, range);
             _characterColorComponents[i].Color = c;
         }

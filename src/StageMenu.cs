@@ -117,12 +117,17 @@ public class StageMenu : PopupBehaviour
             _boosterButtons[(int)Booster.Mana].gameObject.SetActive(false);
 
         // A checkpoint run shows the boosters saved with the checkpoint; the toggle buttons are
-        // hidden in InitUI.
+        // hidden in InitUI. Otherwise none is on yet, as after a checkpoint reset.
         if (IsCheckpoint)
         {
             _boosterIcons[(int)Booster.Damage].SetActive(_checkpointData.BoosterDamage);
             _boosterIcons[(int)Booster.Mana].SetActive(_checkpointData.ExtraManaCount > 0);
             _boosterIcons[(int)Booster.Shield].SetActive(_checkpointData.ShieldCount > 0);
+        }
+        else
+        {
+            foreach (GameObject icon in _boosterIcons)
+                icon.SetActive(false);
         }
     }
 

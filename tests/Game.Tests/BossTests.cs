@@ -222,6 +222,16 @@ public class BossTests : GameTest
     }
 
     [Fact]
+    public void SummonAtAPositionPutsEveryEnemyThere()
+    {
+        Summoner().Summon(new Vector3(5f, 5f, 0f), false);
+
+        HitEnemy[] enemies = Object.FindObjectsOfType<HitEnemy>();
+        Assert.Equal(2, enemies.Length);
+        Assert.All(enemies, e => Assert.Equal(new Vector3(5f, 5f, 0f), e.transform.position));
+    }
+
+    [Fact]
     public void BoomerangFliesOutAndBackHittingThePlayerOncePerLeg()
     {
         GorillaConfig config = ScriptableObject.CreateInstance<GorillaConfig>();
@@ -257,5 +267,12 @@ public class BossTests : GameTest
         Assert.False(go.activeSelf);
         Host.Run(0.5f);
         Assert.Equal(0, Count("Ghost"));
+
+        // Thrown again soon after, nothing of the ended flight moves or hides it.
+        boomerang.Throw(new Vector3(0f, 0f, 0f), HDirection.Right);
+        Host.Run(0.8f);
+        Assert.Equal(6f, go.transform.position.x, 3);
+        Host.Run(0.4f);
+        Assert.True(go.activeSelf);
     }
 }

@@ -258,6 +258,13 @@ public class PreviewTests : GameTest
         Assert.Equal("hat0 shirt0 hat0 shirt0", Worn);
         _shop.UnfocusItem();
         Assert.Equal("hat1 shirt0 hat1 shirt0", Worn);
+
+        // Once the preview is gone, the shop's events no longer reach it.
+        Object.Destroy(_preview.gameObject);
+        Host.Frame(0.01f);
+        _shop.SwitchTab(ShopManager.Tab.Costume);
+        ShopManager.SelectCharacter.SelectAlex();
+        Assert.Single(Object.FindObjectsOfType<PlayerSkinComponent>());
     }
 
     [Fact]

@@ -121,9 +121,16 @@ public class ShopBuyTests : GameTest
         GamePrefs.Coin = 300;
         GamePrefs.Gem = 300;
 
-        Assert.Equal(new[] { true }, Click(ButtonInDialog(), new BuyData(type, 120)));
+        ShopBuyButton button = ButtonInDialog();
+        Assert.Equal(new[] { true }, Click(button, new BuyData(type, 120)));
         Assert.Equal(coins, GamePrefs.Coin);
         Assert.Equal(gems, GamePrefs.Gem);
+
+        // Still affordable: solving it reports success once and opens no popup.
+        List<bool> solved = new List<bool>();
+        button.SolveAffordable(solved.Add);
+        Assert.Equal(new[] { true }, solved);
+        Assert.Single(Object.FindObjectsOfType<PopupBehaviour>());
     }
 
     [Fact]
