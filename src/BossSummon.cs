@@ -95,9 +95,9 @@ public class BossSummon : MonoBehaviour {
     }
 
     public void AddSpawnPoint() {
-        int num = transform.childCount;
+        int index = transform.childCount;
         GameObject spawner = Instantiate<GameObject>(SingletonScriptableObject<DebugFactory>.Instance.EnemySpawner);
-        spawner.name = "SpawnPoint-" + num.ToString();
+        spawner.name = "SpawnPoint-" + index.ToString();
         spawner.transform.SetParent(transform);
         spawner.transform.localPosition = Vector3.zero;
     }
@@ -108,24 +108,24 @@ public class BossSummon : MonoBehaviour {
             max = Mathf.Clamp(_summonPoints.Count, 1, _maxSummon - NumSummoned());
         }
 
-        int[] array = new int[_summonPoints.Count];
+        int[] pointIndices = new int[_summonPoints.Count];
         for (int i = 0; i < _summonPoints.Count; ++i) {
-            array[i] = i;
+            pointIndices[i] = i;
         }
-        array.Shuffle();
+        pointIndices.Shuffle();
         for (int i = 0; i < max; ++i) {
             var enemySummon = GetRandomEnemy();
-            var summonPoint = _summonPoints[array[i]];
+            var summonPoint = _summonPoints[pointIndices[i]];
             if (summonPoint.EnemyType == EnemyType.None || summonPoint.EnemyType == enemySummon.Type) {
                 SummonEnemy(summonPoint, enemySummon);
             } else {
                 for (int j = i + 1; j < _summonPoints.Count; ++j) {
-                    summonPoint = _summonPoints[array[j]];
+                    summonPoint = _summonPoints[pointIndices[j]];
                     if (summonPoint.EnemyType == EnemyType.None || summonPoint.EnemyType == enemySummon.Type) {
                         SummonEnemy(summonPoint, enemySummon);
-                        int tmp = array[j];
-                        array[j] = array[i];
-                        array[i] = tmp;
+                        int tmp = pointIndices[j];
+                        pointIndices[j] = pointIndices[i];
+                        pointIndices[i] = tmp;
                         break;
                     }
                 }

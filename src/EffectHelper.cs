@@ -124,13 +124,13 @@ public static class EffectHelper
 		// Departures are spread across exactly plusDuration. For example, 5 effects over 1s leave
 		// 0.25s apart. With a single effect the gap is 0, which avoids dividing by zero.
 		float gapBetweenFx = numFX > 1 ? (plusDuration / (numFX - 1)) : 0;
-		List<int> tobePropertyList = new List<int>();
+		List<int> departureSlots = new List<int>();
 		for (int i = 0; i < numFX; i++)
 		{
-			tobePropertyList.Add(i);
+			departureSlots.Add(i);
 		}
 		// Shuffled slots make the departure order random rather than follow the ring order.
-		tobePropertyList.Shuffle();
+		departureSlots.Shuffle();
 
 		for (int i = 0; i < numFX; i++)
 		{
@@ -139,7 +139,7 @@ public static class EffectHelper
 			effect.transform.position = startPos;
 
 			fxSequence.Append(effect.transform.DOMove(startPos + (Vector3)VectorHelper.DegreeToVector2(randomOffset + degreePerStep * i) * Random.Range(radius * 0.2f, radius), spreadDuration).SetEase(Ease.Linear));
-			fxSequence.AppendInterval(tobePropertyList[i] * gapBetweenFx + spreadDelay);
+			fxSequence.AppendInterval(departureSlots[i] * gapBetweenFx + spreadDelay);
 			// plusDelay is used as the travel time to endPos here.
 			fxSequence.Append(effect.transform.DOMove(endPos, plusDelay).SetEase(Ease.Linear).OnComplete(() =>
 			{

@@ -133,25 +133,25 @@ public class PlayerConfig : SingletonScriptableObject<PlayerConfig>
             BulletData[] bulletDatas = playerBulletConfig.GetGroundAttackData(level);
             AttackData[] hitDatas = GetGroundAttackDatas(level);
             var effects = GroundAttackEffects;
-            var pb = GroundBullets;
+            var bulletPrefabs = GroundBullets;
             var sounds = GroundAttackSounds;
 
             // The bullet data length sets the hit count. Hit data, bullet prefabs, effects and
             // sounds are indexed in step with it, so each must be at least as long.
-            int hit = bulletDatas.Length;
-            var hits = new GroundAttackHit[hit];
-            for (int i = 0; i < hit; i++)
+            int hitCount = bulletDatas.Length;
+            var hits = new GroundAttackHit[hitCount];
+            for (int i = 0; i < hitCount; i++)
             {
                 var bd = bulletDatas[i];
                 var hd = hitDatas[i];
                 int d = bd.GetDamage(damage);
                 int force = bd.Force;
                 // Critical
-                if (i == hit - 1)
+                if (i == hitCount - 1)
                 {
                     d = PCInfo.CriticalInfo.GetFinal(d);
                 }
-                hits[i] = new GroundAttackHit(hd.BulletTime, hd.ReadyTime, hd.AttackTime, pb[i], d, force, effects[i], sounds[i]);
+                hits[i] = new GroundAttackHit(hd.BulletTime, hd.ReadyTime, hd.AttackTime, bulletPrefabs[i], d, force, effects[i], sounds[i]);
             }
             return hits;
         }
@@ -202,15 +202,15 @@ public class PlayerConfig : SingletonScriptableObject<PlayerConfig>
 
             // The hit count comes from bullet data, but prefabs exist only for hits 1 and 2, and
             // the default sound array has two slots.
-            int hit = bulletDatas.Length;
-            var hits = new AirAttackHit[hit];
-            for (int i = 0; i < hit; i++)
+            int hitCount = bulletDatas.Length;
+            var hits = new AirAttackHit[hitCount];
+            for (int i = 0; i < hitCount; i++)
             {
                 var bd = bulletDatas[i];
                 int d = bd.GetDamage(damage);
                 int force = bd.Force;
                 // Critical
-                if (i == hit - 1)
+                if (i == hitCount - 1)
                 {
                     d = PCInfo.CriticalInfo.GetFinal(d);
                 }

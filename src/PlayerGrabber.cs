@@ -156,8 +156,8 @@ public class PlayerGrabber
         // This is a shared buffer. Overlaps beyond its length are not returned, and the first
         // suitable enemy in result order wins.
         Collider2D[] colliders = Cache.Colliders;
-        int num = Physics2D.OverlapAreaNonAlloc(_pointA, _pointB, colliders);
-        for (int i = 0; i < num; ++i)
+        int count = Physics2D.OverlapAreaNonAlloc(_pointA, _pointB, colliders);
+        for (int i = 0; i < count; ++i)
         {
             Collider2D collider = colliders[i];
             if (!collider.IsEnemy())

@@ -1072,8 +1072,8 @@ public class PreviewManager : MonoBehaviour
         _player.SetTrigger(TriggerHelper.Defend);
         _player.SetTrigger(TriggerHelper.DefendHit);
 
-        var config = SingletonScriptableObject<ShopConfig>.Instance.CostumeConfig.GetHeroConfig(PlayerType.Dlex).DefendData.HitEffect;
-        var effect = config.Create(_player.Transform.position, HDirection.Right).transform;
+        var hitEffect = SingletonScriptableObject<ShopConfig>.Instance.CostumeConfig.GetHeroConfig(PlayerType.Dlex).DefendData.HitEffect;
+        var effect = hitEffect.Create(_player.Transform.position, HDirection.Right).transform;
         effect.SetParent(_effectRoot);
     }
 
@@ -2021,10 +2021,10 @@ public class PreviewManager : MonoBehaviour
                 break;
             case PlayerType.Clex:
                 GameObject laserPreview = (SingletonScriptableObject<ShopConfig>.Instance.GetHeroConfig(PlayerType.Clex) as ClexConfig).SkillData.LaserPreview;
-                var leftHamds = _player.Transform.GetChild("All", "BodyAll", "Shoulder_R_1");
+                var shoulder = _player.Transform.GetChild("All", "BodyAll", "Shoulder_R_1");
                 // The laser is attached to the shoulder bone and created hidden. It is not moved
                 // to _effectRoot, so only SpecialSkillPlayerEnd and the OnKill handler destroy it.
-                _skillObj = laserPreview.CreateLocal(leftHamds);
+                _skillObj = laserPreview.CreateLocal(shoulder);
 
                 SetObjectInsideMask(_skillObj.gameObject);
                 _skillObj.gameObject.SetActive(false);

@@ -38,26 +38,26 @@ public class ShopInspector : MonoBehaviour {
   
   public void InspectCostumeHat(int comboID) {
     InspectCostume();
-    CostumeBonusData baseBonus = _costumeConfig.GetCombo(comboID).HatBonusData;
+    CostumeBonusData hatBonus = _costumeConfig.GetCombo(comboID).HatBonusData;
     
     // CONSTRUCT
     CostumeBonusData shirtData = _costumeConfig.GetCombo(GamePrefs.PlayerShirtIndex).ShirtBonusData;
     // The worn shirt forms the base and the inspected hat alone supplies the delta. The worn hat's
     // bonus is counted in neither.
     CostumeBonusData[] baseData = new CostumeBonusData[] { shirtData };
-    CostumeBonusData[] plusData = new CostumeBonusData[] { baseBonus };
+    CostumeBonusData[] plusData = new CostumeBonusData[] { hatBonus };
     ConstructCostumeStats(baseData, plusData);
   }
   
   public void InspectCostumeShirt(int comboID) {
     InspectCostume();
-    CostumeBonusData baseBonus = _costumeConfig.GetCombo(comboID).ShirtBonusData;
+    CostumeBonusData shirtBonus = _costumeConfig.GetCombo(comboID).ShirtBonusData;
     
     // CONSTRUCT
     CostumeBonusData hatData = _costumeConfig.GetCombo(GamePrefs.PlayerHatIndex).HatBonusData;
     // The worn hat forms the base and the inspected shirt alone supplies the delta.
     CostumeBonusData[] baseData = new CostumeBonusData[] { hatData };
-    CostumeBonusData[] plusData = new CostumeBonusData[] { baseBonus };
+    CostumeBonusData[] plusData = new CostumeBonusData[] { shirtBonus };
     ConstructCostumeStats(baseData, plusData);
   }
   
@@ -294,15 +294,15 @@ public class ShopInspector : MonoBehaviour {
         BonusData boosterData = SingletonScriptableObject<BoosterConfig>.Instance.DamageCritical;
         // The delta is the booster's flat and percent bonus applied to the base critical. The row
         // shows the unboosted base with that delta.
-        BonusInfo damaGeInfo = new BonusInfo(
+        BonusInfo damageInfo = new BonusInfo(
           PCInfo.CriticalInfo.Base, 
           boosterData.Bonus, 
           boosterData.BonusPercent);
         
         statsTransform = GetInspectorStats(_miscStatsRoot).transform;
-        statsTransform.GetComponent<ShopInspectorStats>().Construct(ShopInspectorStatsType.Critical, PCInfo.CriticalInfo.Base, damaGeInfo.Delta);
+        statsTransform.GetComponent<ShopInspectorStats>().Construct(ShopInspectorStatsType.Critical, PCInfo.CriticalInfo.Base, damageInfo.Delta);
         
-        content = string.Format(Configs.TextBoosterDamageInspectorFormat, damaGeInfo.Delta);
+        content = string.Format(Configs.TextBoosterDamageInspectorFormat, damageInfo.Delta);
         break;
       case Booster.Mana:
         title = "Mana Booster";
@@ -412,7 +412,7 @@ public class ShopInspector : MonoBehaviour {
           InspectGroundAttack(heroConfig);
         }
         else {
-          InpsectGroundAttack(level, previewNextLevel);
+          InspectGroundAttack(level, previewNextLevel);
         }
         break;
       
@@ -487,7 +487,7 @@ public class ShopInspector : MonoBehaviour {
   }
   
   // GROUND ATTACK
-  private void InpsectGroundAttack(int groundLevel, bool previewNextLevel) {
+  private void InspectGroundAttack(int groundLevel, bool previewNextLevel) {
     PlayerLevelData levelData = SingletonScriptableObject<PlayerLevelConfig>.Instance.GetLevelData(GamePrefs.PlayerLevel);
     
     int currentMaxHit = Configs.GetGroundAttackMaxHit(groundLevel);
@@ -529,17 +529,17 @@ public class ShopInspector : MonoBehaviour {
     int defaultAirAttackDamage = (int)(levelData.Damage * currentAirAttackData[0].DamageFactor);
     int nextAirAttackDamage = (int)(levelData.Damage * nextAirAttackData[0].DamageFactor);
     
-    int currentMaxCombo = (int)(levelData.Damage * currentAirAttackData[currentAirAttackData.Length - 1].DamageFactor);
-    int nextMaxCombo = (int)(levelData.Damage * nextAirAttackData[nextAirAttackData.Length - 1].DamageFactor);
+    int currentCritical = (int)(levelData.Damage * currentAirAttackData[currentAirAttackData.Length - 1].DamageFactor);
+    int nextCritical = (int)(levelData.Damage * nextAirAttackData[nextAirAttackData.Length - 1].DamageFactor);
     
     if (previewNextLevel) {
       GetInspectorStats(_skillStatsRoot).Construct(ShopInspectorStatsType.Damage, defaultAirAttackDamage, nextAirAttackDamage - defaultAirAttackDamage);
-      GetInspectorStats(_skillStatsRoot).Construct(ShopInspectorStatsType.Critical, currentMaxCombo, nextMaxCombo - currentMaxCombo);
+      GetInspectorStats(_skillStatsRoot).Construct(ShopInspectorStatsType.Critical, currentCritical, nextCritical - currentCritical);
       GetInspectorStats(_skillStatsRoot).Construct(ShopInspectorStatsType.Combo, currentAirAttackData.Length, nextAirAttackData.Length - currentAirAttackData.Length);
     }
     else {
       GetInspectorStats(_skillStatsRoot).Construct(ShopInspectorStatsType.Damage, defaultAirAttackDamage);
-      GetInspectorStats(_skillStatsRoot).Construct(ShopInspectorStatsType.Critical, currentMaxCombo);
+      GetInspectorStats(_skillStatsRoot).Construct(ShopInspectorStatsType.Critical, currentCritical);
       GetInspectorStats(_skillStatsRoot).Construct(ShopInspectorStatsType.Combo, currentAirAttackData.Length);
     }
   }

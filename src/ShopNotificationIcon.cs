@@ -25,7 +25,7 @@ public class ShopNotificationIcon : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    private void CheckNotificationIcon(int second)
+    private void CheckNotificationIcon(int level)
     {
         // The previous loop is rewound and killed before a new tween reads the current scale or
         // position as its base. Complete would leave an endless loop running.

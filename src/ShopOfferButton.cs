@@ -150,8 +150,8 @@ public class ShopOfferButton : ShopBaseButton
         GameObject offerPrefab = SingletonScriptableObject<PrefabFactory>.Instance.ShopOfferNormal;
         // Items fill _offerNormalRow2Root until it holds two children, then go to
         // _offerNormalRow1Root.
-        Transform offerRootRow2 = _offerNormalRow2Root.childCount >= 2 ? _offerNormalRow1Root : _offerNormalRow2Root;
-        offerRootRow2.SetShow();
+        Transform offerRoot = _offerNormalRow2Root.childCount >= 2 ? _offerNormalRow1Root : _offerNormalRow2Root;
+        offerRoot.SetShow();
         Sprite offerIcon = null;
 
         switch (offer.Type)
@@ -180,15 +180,15 @@ public class ShopOfferButton : ShopBaseButton
             case ShopOfferType.ShieldBooster:
                 offerIcon = offerIcon == null ? SingletonScriptableObject<SpriteFactory>.Instance.IconBooster(Booster.Shield) : offerIcon;
                 offerPrefab = SingletonScriptableObject<PrefabFactory>.Instance.ShopOfferBooster;
-                GameObject boosterIconObj = offerPrefab.Create(offerRootRow2);
+                GameObject boosterIconObj = offerPrefab.Create(offerRoot);
                 boosterIconObj.GetComponent<ShopBoosterIcon>().Construct(offerIcon, offer.Value);
                 return;
             // Zone items go to their own root and replace the background and clock sprites.
             case ShopOfferType.Zone:
                 offerPrefab = SingletonScriptableObject<PrefabFactory>.Instance.ShopOfferZone;
                 offerIcon = SingletonScriptableObject<SpriteFactory>.Instance.ZoneIcon(offer.Value);
-                offerRootRow2 = _offerZoneRoot;
-                offerRootRow2.SetShow();
+                offerRoot = _offerZoneRoot;
+                offerRoot.SetShow();
                 _background.sprite = SingletonScriptableObject<SpriteFactory>.Instance.OfferBGZones(offer.Value);
                 _clockBG.sprite = SingletonScriptableObject<SpriteFactory>.Instance.OfferClockBackgroundZone;
                 break;
@@ -204,7 +204,7 @@ public class ShopOfferButton : ShopBaseButton
 
         if (offerPrefab != null)
         {
-            GameObject offerObj = offerPrefab.Create(offerRootRow2);
+            GameObject offerObj = offerPrefab.Create(offerRoot);
 
             if (offerIcon != null)
             {

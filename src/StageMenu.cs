@@ -524,8 +524,8 @@ public class StageMenu : PopupBehaviour
             MiscTarget target = missionId.ToMiscTarget();
             if (target == MiscTarget.UseBooster)
             {
-                var go = AddStageInfoItem(currentAction, missionId, numMissionTarget, 1);
-                _infoBoosterItem = go.gameObject;
+                var item = AddStageInfoItem(currentAction, missionId, numMissionTarget, 1);
+                _infoBoosterItem = item.gameObject;
                 // It stays hidden until a booster is equipped; OnToggleBooster updates it.
                 _infoBoosterItem.SetShow(false);
             }
@@ -541,13 +541,13 @@ public class StageMenu : PopupBehaviour
     private StageInfoItem AddStageInfoItem(MissionAction missionAction, int targetId, int targetCount, int itemCount)
     {
         Sprite spr = SingletonScriptableObject<MissionSpriteFactory>.Instance.GetMiniIcon(missionAction, targetId);
-        var go = AddStageInfoItem(spr, itemCount);
+        var item = AddStageInfoItem(spr, itemCount);
         // Text is coloured by whether the stage holds enough for the remaining goal. Negative
         // counts get no colouring.
         if (itemCount >= 0)
-            go.SetTextColor(targetCount <= itemCount);
+            item.SetTextColor(targetCount <= itemCount);
 
-        return go;
+        return item;
     }
     private StageInfoItem AddStageInfoItem(Sprite icon, int count)
     {
