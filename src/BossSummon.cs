@@ -52,7 +52,7 @@ public class BossSummon : MonoBehaviour {
     private static BossSummon _instance;
     public static BossSummon Instance { get { return _instance; } }
 
-    [HeaderAttribute("Summon Properties")]
+    [Header("Summon Properties")]
     [SerializeField] private int _maxSummon;
 
     public EnemySummon[] enemySummon;

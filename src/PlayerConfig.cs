@@ -252,7 +252,7 @@ public class PlayerConfig : SingletonScriptableObject<PlayerConfig>
     }
 
     // Double Jump Attack
-    [HeaderAttribute("Double Jump")]
+    [Header("Double Jump")]
     [SerializeField]
     [InspectorName("Bullet Time")]
     private float _doubleJumpBulletTime = 0.1f;
@@ -340,7 +340,7 @@ public class PlayerConfig : SingletonScriptableObject<PlayerConfig>
             {
                 return null;
             }
-            SingletonScriptableObject<PlayerBulletConfig>.Instance.GetHoldThrowDamage(out int fallDamage, out int fallForce, out int bulletDamage, out int bulletForce);
+            PlayerBulletConfig.Instance.GetHoldThrowDamage(out int fallDamage, out int fallForce, out int bulletDamage, out int bulletForce);
             // A new adapter is built on each read, so damage, force and effect follow the current
             // level every time.
             var data = new ThrowDataAdapter(_throwData);
@@ -508,7 +508,7 @@ public class PlayerConfig : SingletonScriptableObject<PlayerConfig>
         return times;
     }
 
-    [HeaderAttribute("Effect Prefabs")]
+    [Header("Effect Prefabs")]
     [SerializeField]
     [InspectorName("Attack Hit")]
     private GameObject _attackDamagePrefab;
@@ -523,7 +523,7 @@ public class PlayerConfig : SingletonScriptableObject<PlayerConfig>
     public GameObject ReviveEffectPrefab => _reviveEffectPrefab;
 
 
-    [HeaderAttribute("Sounds")]
+    [Header("Sounds")]
     [SerializeField]
     private AudioClip[] _groundAttackSounds = new AudioClip[5];
     public AudioClip[] GroundAttackSounds => _groundAttackSounds;

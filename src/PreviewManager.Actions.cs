@@ -551,7 +551,7 @@ public class PreviewManager : MonoBehaviour
         else
         {
             _player.SetTrigger(TriggerHelper.DoubleJump);
-            var effect = SingletonScriptableObject<EffectFactory>.Instance.Landing.Create(base.transform).transform;
+            var effect = SingletonScriptableObject<EffectFactory>.Instance.Landing.Create(transform).transform;
             // Spawned at the player's world position plus the prefab's own offset, then moved
             // under _effectRoot. SetParent keeps the world position, and the new parent lets
             // ClearBulletAndEffect remove the effect.
@@ -563,7 +563,7 @@ public class PreviewManager : MonoBehaviour
 
     private void DoubleJumpPlayerLanding()
     {
-        var effect = SingletonScriptableObject<EffectFactory>.Instance.Landing.Create(base.transform).transform;
+        var effect = SingletonScriptableObject<EffectFactory>.Instance.Landing.Create(transform).transform;
         effect.position = _player.Transform.position + SingletonScriptableObject<EffectFactory>.Instance.Landing.transform.position;
         effect.SetParent(_effectRoot);
         _player.SetTrigger(TriggerHelper.Stand);
@@ -672,7 +672,7 @@ public class PreviewManager : MonoBehaviour
             // iterations, so capturing i directly would make every callback see its final value.
             float delay = readyTime[i];
             // Attack triggers are numbered from 1.
-            int trigger = (int)GroundAttack.GetAnimationTrigger(i + 1);
+            int trigger = GroundAttack.GetAnimationTrigger(i + 1);
 
             GameObject attack = attackEffect[i];
             AudioClip sound = attackSound[i];
@@ -1139,13 +1139,9 @@ public class PreviewManager : MonoBehaviour
 
     private void HoldActionEnemyAttackBullet()
     {
-        GameObject prefab = null;
-        GameObject explodeFX = null;
+        GameObject explodeFX = _monkeyBulletExplodeFX;
 
-        prefab = _monkeyPreviewBullet;
-        explodeFX = _monkeyBulletExplodeFX;
-
-        Transform bulletTransform = prefab.CreateLocal(_bulletRoot).transform;
+        Transform bulletTransform = _monkeyPreviewBullet.CreateLocal(_bulletRoot).transform;
 
         bulletTransform.localPosition = HoldActionEnemyBulletStartPos;
 

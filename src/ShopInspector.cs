@@ -668,7 +668,7 @@ public class ShopInspector : MonoBehaviour {
   private void InspectGroundAttack(HeroConfig config) {
     // The first hit gives Damage, the last gives Critical, and the hit count gives Combo. The
     // array must not be empty.
-    Cydavia.Entity.PC.GroundAttackHit[] groundAttackConfig = config.GroundAttackHits;
+    GroundAttackHit[] groundAttackConfig = config.GroundAttackHits;
     int maxComboHit = groundAttackConfig.Length;
     int damage = groundAttackConfig[0].Damage;
     int critical = groundAttackConfig.Last().Damage;
@@ -681,7 +681,7 @@ public class ShopInspector : MonoBehaviour {
   // AIR ATTACK
   private void InspectAirAttack(HeroConfig config) {
     // The same rule as ground attack applies to the air hits: first, last and count.
-    Cydavia.Entity.PC.AirAttackHit[] airAttackConfig = config.AirAttackHits;
+    AirAttackHit[] airAttackConfig = config.AirAttackHits;
     int damage = airAttackConfig[0].Damage;
     int critical = airAttackConfig.Last().Damage;
     int combo = airAttackConfig.Length;

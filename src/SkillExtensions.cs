@@ -15,9 +15,7 @@ public static class SkillExtensions
 			case SkillType.AirAttack:
 				return Mathf.Clamp(GamePrefs.AirAttackLevel + plusLevel, 0, 3);
 			case SkillType.DoubleJump:
-				// This clamp uses 3, while GetMaxLevel reads Configs.DoubleJumpMaxLevel for the
-				// same skill.
-				return Mathf.Clamp(GamePrefs.DoubleJumpLevel + plusLevel, 0, 3);
+				return Mathf.Clamp(GamePrefs.DoubleJumpLevel + plusLevel, 0, Configs.DoubleJumpMaxLevel);
 			case SkillType.HoldThrow:
 				return Mathf.Clamp(GamePrefs.HoldThrowLevel + plusLevel, 0, Configs.HoldThrowMaxLevel);
 			case SkillType.Shooting:
